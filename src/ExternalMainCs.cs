@@ -67,7 +67,7 @@ namespace SOLLELIX
         IntPtr hndl = System.Diagnostics.Process.GetCurrentProcess()
             .MainWindowHandle;
         App.myHandle = hndl; 
-        App.HKForm.Show(new JtWindowHandle(hndl));
+        App.HKForm.Show(hndl == IntPtr.Zero ? null : new JtWindowHandle(hndl)); // Mono gives no main window handle
       }	
       // These are refreshed after the toggle on every call, including a hide, so later requests
       // act on whichever document is active now rather than the one open when the form was first
@@ -130,7 +130,7 @@ namespace SOLLELIX
         IntPtr hndl = System.Diagnostics.Process.GetCurrentProcess()
             .MainWindowHandle;
         App.myHandle = hndl; 
-        App.HKForm.Show(new JtWindowHandle(hndl));
+        App.HKForm.Show(hndl == IntPtr.Zero ? null : new JtWindowHandle(hndl)); // Mono gives no main window handle
       }	
       App.UIDoc = uiapp.ActiveUIDocument;
       App.DBDoc = App.UIDoc.Document;

@@ -142,7 +142,7 @@ namespace SOLLELIX
                 }
                 else
                 {
-                    m_MyRowForm.Show(new JtWindowHandle(App.myHandle));
+                    m_MyRowForm.Show(App.myHandle == IntPtr.Zero ? null : new JtWindowHandle(App.myHandle)); // Mono gives no main window handle
                 }
                 
                 // The popup is kept in App.PoppedRowForms so that App.HidePopped and

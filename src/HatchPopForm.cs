@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
+using Color = System.Drawing.Color;
 namespace SOLLELIX {
     /// <summary>
     /// this HatchPop form shows a zoomable swatch of a fill pattern
