@@ -544,8 +544,8 @@ public class App : IExternalApplication
             }
             if (HKForm != null) HKForm.Visible = isVisible;
 			
-			// The popups are closed but stay in PoppedRowForms; the list is not cleared here.
-			for(int i=0;i<PoppedRowForms.Count;i++) ((RowPopupForm)PoppedRowForms[i]).Close(); //drop those panels.	
+			// Each closing popup removes itself from PoppedRowForms, so the list is walked backwards.
+			for(int i=PoppedRowForms.Count-1;i>=0;i--) ((RowPopupForm)PoppedRowForms[i]).Close(); //drop those panels.	
         }
     }
     internal void DocumentChanged(object sender, DocumentChangedEventArgs e)

@@ -296,7 +296,7 @@ namespace SOLLELIX
     public virtual Autodesk.Revit.UI.Result Execute(
     ExternalCommandData commandData, ref string message, ElementSet elements)
     {
-      App.SetDefOrient(FillPatternHostOrientation.AsText);
+      App.SetDefOrient(FillPatternHostOrientation.ToHost);
       return Cmd.Execute(commandData, ref message, elements, RequestId.None);
     }
   }
@@ -308,7 +308,7 @@ namespace SOLLELIX
     public virtual Autodesk.Revit.UI.Result Execute(
     ExternalCommandData commandData, ref string message, ElementSet elements)
     {
-      App.SetDefOrient(FillPatternHostOrientation.ToHost);
+      App.SetDefOrient(FillPatternHostOrientation.AsText);
       return Cmd.Execute(commandData, ref message, elements, RequestId.None);
     }
   }
@@ -692,6 +692,79 @@ namespace SOLLELIX
         return Cmd.Execute (commandData, ref message, elements, RI);
       }
       return Result.Cancelled;
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdShowTools : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      App.rbpCollapsed.Visible = false;
+      App.rbpExpanded.Visible = true;
+      return Result.Succeeded;
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdHideTools : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      App.rbpExpanded.Visible = false;
+      App.rbpCollapsed.Visible = true;
+      return Result.Succeeded;
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdLineStyles : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      return Cmd.Execute(commandData, ref message, elements, RequestId.AddLineStyles);
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdHowTo2013 : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      Help.ShowHelp(null, App.HelpLocation, HelpNavigator.TableOfContents);
+      return Result.Succeeded;
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdGetTutorial : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      App.TutorialRequest();
+      return Result.Succeeded;
+    }
+  }
+
+  [TransactionAttribute(TransactionMode.Manual)]
+  [RegenerationAttribute(RegenerationOption.Manual)]
+  public class CmdWebsite : Autodesk.Revit.UI.IExternalCommand
+  {
+    public virtual Autodesk.Revit.UI.Result Execute(
+    ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+      System.Diagnostics.Process.Start("http://www.fillvendor.example");
+      return Result.Succeeded;
     }
   }
 

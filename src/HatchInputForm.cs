@@ -956,14 +956,14 @@ namespace SOLLELIX
         private bool ImportableRow(idImport action, bool selected, bool isUsed, bool isMatch)
         {
             // isMatch is the PatDuplicate flag, meaning the name already exists in the project.
-            // MatchedUsed and MatchedUnused test only isUsed and ignore isMatch.
+            // MatchedUsed tests only isUsed, as only a matched fill can be in use.
             if (action == idImport.Regardless) return true;
             if (action == idImport.All) return true;
             if (action == idImport.Selected && selected) return true;
             if (action == idImport.Matched && isMatch) return true;
             if (action == idImport.Unmatched && !isMatch) return true;
             if (action == idImport.MatchedUsed && isUsed) return true;
-            if (action == idImport.MatchedUnused && !isUsed) return true;
+            if (action == idImport.MatchedUnused && isMatch && !isUsed) return true;
             return false;
         }
         //=============================================================================

@@ -2164,6 +2164,10 @@ namespace SOLLELIX
               break;
             }
           case RequestId.Delete:
+            {
+              DeleteListedPatterns();
+              break;
+            }
           case RequestId.DeleteSelected:
             {
               DeleteSelectedPatterns();
@@ -2566,7 +2570,7 @@ namespace SOLLELIX
           for (int iPattern = 0; iPattern < PatternsFiltered.Count; iPattern++)
           {
             FillPattern FP = PatternsFiltered[iPattern].GetFillPattern();
-            DeleteOnePattern(FP.Name, FP.Target, false);
+            if (!FP.IsSolidFill) DeleteOnePattern(FP.Name, FP.Target, false);
           }
           transaction.Commit();
         }

@@ -586,9 +586,9 @@ namespace SOLLELIX
             App.newTarget = App.FTOstring2TargetString(comboChoice);
             App.oldTarget = App.FTOstring2TargetString(dgvCellCurrent.FormattedValue.ToString());
             App.newOrientation = App.FTOstring2OrientationString(comboChoice);
-            // Only the type or orientation changes here. The name is kept and checked against the
-            // new target.
-            if (AssentToOverwrite(App.oldName, App.newTarget)) MakeRequest(RequestId.validateType);
+            // Only the type or orientation changes here. The name is kept and checked against a
+            // new target; a change of orientation alone keeps the target and needs no check.
+            if (App.newTarget == App.oldTarget ? comboChoice != dgvCellCurrent.FormattedValue.ToString() : AssentToOverwrite(App.oldName, App.newTarget)) MakeRequest(RequestId.validateType);
           }
           dgvAllPat.EndEdit();
         }
@@ -952,7 +952,8 @@ namespace SOLLELIX
     private void DeleteAction(bool ctx)
     {
       StashCurrentRow();
-      int n = GetSelectedPatterns(ctx).Count;
+      App.SelectedPatterns = GetSelectedPatterns(ctx);
+      int n = App.SelectedPatterns.Count;
       if (n > 0)
       {
         SaySo();
