@@ -1,0 +1,200 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace SOLLELIX.Tests
+{
+  public class MendTests
+  {
+    /// <summary>The ribbon with tools (behind the trial check, set by the test), built on a fresh application.</summary>
+    private static UIControlledApplication ToolsRibbon(Revit revit)
+    {
+      App.isHKok = true;
+      var uic = new UIControlledApplication(revit.Host.Application);
+      Revit.Call(new App(), "CreateHKRibbonPanels", uic);
+      return uic;
+    }
+
+    /// <summary>Presses a visible button of that ribbon by its text, as Host.Press does on the host's own.</summary>
+    private static Result Press(Revit revit, UIControlledApplication uic, string text)
+    {
+      PushButton button = uic.RibbonPanels.Where(p => p.Visible).SelectMany(p => p.GetItems()).Where(i => i.Visible).OfType<PushButton>()
+        .Single(b => b.ItemText.Replace("\r\n", " ") == text);
+      string message;
+      return revit.Host.RunCommand(button.ClassName, out message);
+    }
+
+    [Fact]
+    public void RibbonToolsShowAndHideAddLineStylesAndOfferTutorial()
+    {
+      using (var revit = new Revit())
+      {
+        try
+        {
+          UIControlledApplication uic = ToolsRibbon(revit);
+          // Every button of the tools ribbon names a command class the add-in has (Help and
+          // Website included, which would start a help viewer or a browser if run here).
+          var buttons = uic.RibbonPanels.SelectMany(p => p.GetItems())
+            .SelectMany(i => i is PulldownButton ? ((PulldownButton)i).GetItems() : new[] { i as PushButton }).Where(b => b != null);
+          Assert.All(buttons, b => Assert.True(typeof(IExternalCommand).IsAssignableFrom(revit.Host.AddInAssembly.GetType(b.ClassName)), b.ClassName));
+          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
+          Assert.True(App.rbpExpanded.Visible);
+          Assert.False(App.rbpCollapsed.Visible);
+          revit.Answers.Enqueue(TaskDialogResult.Yes);
+          Assert.Equal(Result.Succeeded, Press(revit, uic, "LineStyles"));
+          revit.Run();
+          var styles = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines).SubCategories.Cast<Category>().Select(c => c.Name).ToList();
+          Assert.Subset(styles.ToHashSet(), new[] { "=VelvaNexArrangement=", "=VelvaNexDots=", "=VelvaNexLines=", "=VelvaNexInfiniteLines=" }.ToHashSet());
+          revit.Answers.Enqueue(TaskDialogResult.Cancel);
+          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tutorial"));
+          Assert.StartsWith("VelvaNex Tutorial Project: Download ", revit.Dialogs.Last());
+          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
+          Assert.False(App.rbpExpanded.Visible);
+          Assert.True(App.rbpCollapsed.Visible);
+        }
+        finally
+        {
+          App.isHKok = false;
+        }
+      }
+    }
+
+    [Fact]
+    public void RibbonOrientationButtonsSetTheirOwnOrientation()
+    {
+      using (var revit = new Revit())
+      {
+        try
+        {
+          UIControlledApplication uic = ToolsRibbon(revit);
+          Press(revit, uic, "Tools");
+          Press(revit, uic, "Keep Readable");
+          Assert.Equal(FillPatternHostOrientation.AsText, App.defHostOrientation);
+          Assert.Equal("Keep Readable", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
+          Press(revit, uic, "Align With Element");
+          Assert.Equal(FillPatternHostOrientation.ToHost, App.defHostOrientation);
+          Assert.Equal("Align with element", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
+        }
+        finally
+        {
+          App.isHKok = false;
+        }
+      }
+    }
+
+    [Fact]
+    public void GridOrientationOnlyChangeReachesTheDocument()
+    {
+      using (var revit = new Revit())
+      {
+        // As the user does: the Type/Orientation cell of a drafting fill, its combo, another
+        // orientation; the form posts its EndEdit, which runs with the next messages.
+        DataGridView grid = revit.FillManager().dgvAllPat;
+        grid.CurrentCell = revit.Row("Diagonal up").Cells["PatType"];
+        Assert.True(grid.BeginEdit(false));
+        ((System.Windows.Forms.ComboBox)grid.EditingControl).SelectedIndex = 1;
+        Application.DoEvents();
+        revit.Run();
+        Assert.Equal(FillPatternHostOrientation.AsText, revit.Fill("Diagonal up").GetFillPattern().HostOrientation);
+        Assert.Equal("Drafting/Keep Readable", revit.Row("Diagonal up").Cells["PatType"].Value);
+      }
+    }
+
+    [Fact]
+    public void ImportMatchedUnusedReplacesOnlyUnusedFillsOfTheProject()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        Clipboard.SetText("*Diagonal up\n0, 0,0, 0,0.25\n*Diagonal down\n0, 0,0, 0,0.25\n*Brand new\n0, 0,0, 0,0.25\n");
+        Revit.WhenShown<HatchInputForm>(f =>
+        {
+          CloseNextMessageBox(revit.Dialogs);
+          Revit.Field<ToolStripMenuItem>(f, "btnImportMatchedUnused").PerformClick();
+        });
+        Revit.Field<ToolStripMenuItem>(form, "importClipboardToolStripMenuItem").PerformClick();
+        revit.Run();
+        Assert.Equal(0, revit.Fill("Diagonal up").GetFillPattern().GetFillGrid(0).Angle);
+        Assert.Equal(135 * Math.PI / 180, revit.Fill("Diagonal down").GetFillPattern().GetFillGrid(0).Angle, 6);
+        Assert.Null(revit.Fill("Brand new"));
+        Assert.Equal("Import matched unused: Replaced Drafting fill Diagonal up", revit.Dialogs.Last());
+      }
+    }
+
+    [Fact]
+    public void PurgeDeletesUnusedFillsButKeepsSolidFill()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        Revit.Field<ToolStripMenuItem>(form, "PurgeMenuItem").PerformClick();
+        revit.Run();
+        Assert.StartsWith("Purge: Purge these unused fills?", revit.Dialogs.Single());
+        var left = new FilteredElementCollector(revit.Doc).OfClass(typeof(FillPatternElement)).Cast<FillPatternElement>().Select(f => f.Name);
+        Assert.Equal(new[] { "<Solid fill>", "Block 8x16", "Diagonal crosshatch", "Diagonal down" }, left.OrderBy(n => n, StringComparer.Ordinal));
+        Assert.Equal(4, form.dgvAllPat.Rows.Count);
+      }
+    }
+
+    [Fact]
+    public void ContextDeleteTakesTheRightClickedRowAndRefusesAFillInUse()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        DataGridView grid = form.dgvAllPat;
+        DataGridViewRow up = revit.Row("Diagonal up");
+        // The right-click makes the row current and stashes it (and selects it alone); the selection
+        // is then one other row, in use, so the right-clicked row is not in it.
+        Revit.Call(form, "dgvAllPat_CellMouseDown", grid, new DataGridViewCellMouseEventArgs(2, up.Index, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
+        grid.ClearSelection();
+        revit.Row("Diagonal down").Selected = true;
+        Revit.Call(form, "SetOptions"); // as the form's timer does: the menu needs a selected row
+        Revit.Field<ToolStripMenuItem>(form, "popDelete").PerformClick();
+        Revit.Field<ContextMenuStrip>(form, "popCtxMnu").Close();
+        revit.Run();
+        Assert.Null(revit.Fill("Diagonal up"));
+        Assert.NotNull(revit.Fill("Diagonal down"));
+        Assert.StartsWith("Fill pattern in use: \"Diagonal down\" is in use by:-", revit.Dialogs.Single());
+      }
+    }
+
+    [Fact]
+    public void SwitchingDocumentsClosesEveryPopup()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        foreach (string name in new[] { "Diagonal up", "Crosshatch", "Tile 12\"" }) revit.Row(name).Selected = true;
+        Revit.Call(form, "SetOptions");
+        Revit.Field<ToolStripMenuItem>(form, "EditMenuItem").PerformClick();
+        var popups = App.PoppedRowForms.ToList();
+        Assert.Equal(3, popups.Count);
+        Document second = RevitHost.Host.NewDocument(revit.Host.Application, "Project2");
+        second.PathName = "C:\\Projects\\Project2.rvt";
+        revit.Host.Open(second);
+        Assert.Empty(App.PoppedRowForms);
+        Assert.All(popups, p => Assert.False(p.Visible));
+      }
+    }
+
+    /// <summary>Closes the next message box (RequestHandler.myMessage), recording it as "caption: text".</summary>
+    private static void CloseNextMessageBox(System.Collections.Generic.List<string> dialogs)
+    {
+      var timer = new Timer { Interval = 50 };
+      timer.Tick += (s, e) =>
+      {
+        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+        if (box == null) return;
+        timer.Stop();
+        timer.Dispose();
+        dialogs.Add(box.Text + ": " + Revit.Field<string>(box, "msgbox_text").Trim());
+        box.Close();
+      };
+      timer.Start();
+    }
+  }
+}
