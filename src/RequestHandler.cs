@@ -2635,9 +2635,9 @@ namespace SOLLELIX
     /// <param name="FP"></param>
     internal static void AddPatternToTable(FillPattern FP)
     {
-      // Contains compares FillPattern instances, so a pattern matched by two comma-separated masks
-      // can be added twice.
-      if (!fillPatterns.Contains(FP))
+      // A pattern matched by two comma-separated masks is listed once: patterns are compared by
+      // name and target, because each lookup gives a new FillPattern instance.
+      if (!fillPatterns.Any(p => p.Name == FP.Name && p.Target == FP.Target))
       {
         fillPatterns.Add(FP);
         string PatN = FP.Name;
@@ -2714,7 +2714,7 @@ namespace SOLLELIX
       List<FillPatternElement> PatternsFiltered;
 
       // A comma-separated mask is matched piece by piece with *term* wildcards; FilteredFillCount
-      // adds up matches per term, so a pattern hit by two terms is counted twice.
+      // counts the patterns listed, so a pattern hit by two terms is counted once.
       if (App.fillNameMask != "" && App.fillNameMask != "*")
       {
         string[] mList = App.fillNameMask.Split(',');
@@ -2723,11 +2723,11 @@ namespace SOLLELIX
           string mString = mList[j];
           PatternsFiltered = (from fpe in new FilteredElementCollector(App.DBDoc).OfClass(typeof(FillPatternElement)).OfType<FillPatternElement>().Cast<FillPatternElement>() where fpe.Name.Like("*" + mString + "*") orderby fpe.Name select fpe).ToList<FillPatternElement>();
           int nPatternsFiltered = PatternsFiltered.Count();
-          App.FilteredFillCount = App.FilteredFillCount + nPatternsFiltered;
           for (int i = 0; i < nPatternsFiltered; i++)
           {
             AddPatternToTable(PatternsFiltered[i].GetFillPattern());
           }
+          App.FilteredFillCount = fillPatterns.Count;
         }
       }
       else

@@ -987,6 +987,8 @@ namespace SOLLELIX
 						}
 					}
 				}
+				// The entered value goes to the pattern at once, as a cell edit does when validated.
+				PutSimple();
 			}
 		}
 
