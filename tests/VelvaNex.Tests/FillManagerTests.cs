@@ -200,14 +200,11 @@ namespace SOLLELIX.Tests
       {
         revit.FillManager();
         string[] five = { "Crosshatch", "Diagonal crosshatch", "Diagonal down", "Diagonal up", "Tile 12\"" };
-        List<string> messages = Messages(() =>
-        {
-          Assert.Empty(Popup(revit, "CombineMenuItem", five.Take(4).ToArray()));
-          Popup(revit, "EditMenuItem", five);
-          Popup(revit, "EditMenuItem", five);
-          Assert.Empty(Popup(revit, "EditMenuItem", five));
-        });
-        Assert.Equal(new[] { "Invalid: Combine 3 or less fills at one time", "Invalid: Operation resulting in > 12 simultaneous editing Forms denied." }, messages);
+        Assert.Empty(Popup(revit, "CombineMenuItem", five.Take(4).ToArray()));
+        Popup(revit, "EditMenuItem", five);
+        Popup(revit, "EditMenuItem", five);
+        Assert.Empty(Popup(revit, "EditMenuItem", five));
+        Assert.Equal(new[] { "Invalid: Combine 3 or less fills at one time", "Invalid: Operation resulting in > 12 simultaneous editing Forms denied." }, revit.Dialogs);
         Assert.Equal(10, App.PoppedRowForms.Count);
       }
     }
@@ -301,25 +298,6 @@ namespace SOLLELIX.Tests
       Revit.Call(App.HKForm, "SetOptions");
       Revit.Field<ToolStripMenuItem>(App.HKForm, menuItem).PerformClick();
       return App.PoppedRowForms.Skip(open).Cast<RowPopupForm>().ToList();
-    }
-
-    /// <summary>Runs the action; closes and records ("caption: text") the message boxes it shows.</summary>
-    static List<string> Messages(Action act)
-    {
-      var seen = new List<string>();
-      using (var timer = new Timer { Interval = 50 })
-      {
-        timer.Tick += (s, e) =>
-        {
-          Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
-          if (box == null) return;
-          seen.Add(box.Text + ": " + Revit.Field<string>(box, "msgbox_text"));
-          box.Close();
-        };
-        timer.Start();
-        act();
-      }
-      return seen;
     }
   }
 }

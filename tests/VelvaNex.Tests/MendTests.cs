@@ -112,7 +112,6 @@ namespace SOLLELIX.Tests
         Clipboard.SetText("*Diagonal up\n0, 0,0, 0,0.25\n*Diagonal down\n0, 0,0, 0,0.25\n*Brand new\n0, 0,0, 0,0.25\n");
         Revit.WhenShown<HatchInputForm>(f =>
         {
-          CloseNextMessageBox(revit.Dialogs);
           Revit.Field<ToolStripMenuItem>(f, "btnImportMatchedUnused").PerformClick();
         });
         Revit.Field<ToolStripMenuItem>(form, "importClipboardToolStripMenuItem").PerformClick();
@@ -179,22 +178,6 @@ namespace SOLLELIX.Tests
         Assert.Empty(App.PoppedRowForms);
         Assert.All(popups, p => Assert.False(p.Visible));
       }
-    }
-
-    /// <summary>Closes the next message box (RequestHandler.myMessage), recording it as "caption: text".</summary>
-    private static void CloseNextMessageBox(System.Collections.Generic.List<string> dialogs)
-    {
-      var timer = new Timer { Interval = 50 };
-      timer.Tick += (s, e) =>
-      {
-        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-        if (box == null) return;
-        timer.Stop();
-        timer.Dispose();
-        dialogs.Add(box.Text + ": " + Revit.Field<string>(box, "msgbox_text").Trim());
-        box.Close();
-      };
-      timer.Start();
     }
   }
 }

@@ -18,8 +18,9 @@ namespace SOLLELIX.Tests
   /// <summary>
   /// Plays Revit for one test: the stand-in host started from the manifest beside the tests (the
   /// same add-in assembly the tests see), a new document, and task dialogs answered from Answers
-  /// (Ok when empty) and recorded in Dialogs. The add-in's settings start empty and are removed
-  /// afterwards.
+  /// (Ok when empty) and recorded in Dialogs as "title: text". The add-in's own message boxes are
+  /// answered Ok and recorded as "caption: line,line". The add-in's settings start empty and are
+  /// removed afterwards.
   /// </summary>
   internal class Revit : IDisposable
   {
@@ -29,6 +30,7 @@ namespace SOLLELIX.Tests
     public readonly Document Doc;
     public readonly List<string> Dialogs = new List<string>();
     public readonly Queue<TaskDialogResult> Answers = new Queue<TaskDialogResult>();
+    private readonly Timer messageBoxes = new Timer { Interval = 50 };
 
     public Revit()
     {
@@ -42,6 +44,16 @@ namespace SOLLELIX.Tests
         Dialogs.Add(title + ": " + text);
         return Answers.Count > 0 ? Answers.Dequeue() : TaskDialogResult.Ok;
       };
+      // Mono's message box is a form of its own, with its text in a private field.
+      messageBoxes.Tick += (s, e) =>
+      {
+        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+        if (box == null) return;
+        string[] lines = Field<string>(box, "msgbox_text").Split('\n').Select(l => l.Trim()).Where(l => l != "").ToArray();
+        Dialogs.Add(box.Text + ": " + string.Join(",", lines));
+        box.DialogResult = DialogResult.OK;
+      };
+      messageBoxes.Start();
       Host = Host.Start(Path.Combine(Folder, "VelvaNexTrial2016.addin"));
       Doc = Host.OpenNewDocument("Project1");
     }
@@ -115,6 +127,7 @@ namespace SOLLELIX.Tests
       if (App.HKForm != null) App.HKForm.Dispose();
       App.HKForm = null;
       TaskDialog.Responder = null;
+      messageBoxes.Dispose();
       Registry.CurrentUser.DeleteSubKeyTree(App.SKCU, false);
     }
   }
