@@ -142,6 +142,15 @@ namespace RevitHost
         {
             documentMenu.DropDownItems.Clear();
             documentMenu.DropDownItems.Add("New document", null, (s, e) => { host.OpenNewDocument("Project" + ++newDocuments); RefreshLater(); });
+            // A project opened from a file has a path; the add-in tells documents apart by their paths.
+            documentMenu.DropDownItems.Add("Open project", null, (s, e) =>
+            {
+                string name = "Project" + ++newDocuments;
+                Document document = Host.NewDocument(host.Application, name);
+                document.PathName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + ".rvt");
+                host.Open(document);
+                RefreshLater();
+            });
             documentMenu.DropDownItems.Add(new ToolStripSeparator());
             foreach (Document document in host.Documents)
             {
