@@ -92,15 +92,8 @@ namespace SOLLELIX.Tests
           AddLine(revit.Doc, dashed, 2.1, 1.2, 2.4, 1.2)
         };
         Selection.Picker = (doc, type, prompt) => picked.Select(l => new Reference(l)).ToList();
-        try
-        {
-          Assert.Equal(Result.Succeeded, revit.Host.RunCommand("SOLLELIX.CmdGoTemplate", out message));
-          revit.Run();
-        }
-        finally
-        {
-          Selection.Picker = null;
-        }
+        Assert.Equal(Result.Succeeded, revit.Host.RunCommand("SOLLELIX.CmdGoTemplate", out message));
+        revit.Run();
         string[] template = File.ReadAllLines(App.InFile);
         Assert.Contains("*VelvaNex Fill,VelvaNex Trial", template);
         Assert.Contains(";%TYPE=Drafting", template);

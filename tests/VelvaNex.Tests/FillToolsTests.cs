@@ -253,7 +253,6 @@ namespace SOLLELIX.Tests
           Click(form, "TemplateLinestylesMenuItem");
           revit.Run();
         }
-        App.isHKok = App.isTrial = false;
         Assert.Equal("=VelvaNexArrangement= 255/215/0,=VelvaNexDots= 255/0/144,=VelvaNexLines= 0/0/0,=VelvaNexInfiniteLines= 0/127/0", styles());
         // No added nothing: the first Yes adds all four.
         Assert.StartsWith("Create VelvaNex Line Styles: ", revit.Dialogs[0]);
@@ -287,42 +286,32 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        try
+        // The quality and name boxes are on the tools panel, built only behind the trial check.
+        revit.ToolsRibbon();
+        string message;
+        for (int i = 0; i < 11; i++) revit.Host.RunCommand("SOLLELIX.CmdIncQuality", out message);
+        Assert.Equal("20", Stored("CurveQuality"));
+        for (int i = 0; i < 20; i++) revit.Host.RunCommand("SOLLELIX.CmdDecQuality", out message);
+        revit.Run();
+        Assert.Equal("1", Stored("CurveQuality"));
+        App.HistoryNames.Clear();
+        App.HistoryNamesDepth = 3;
+        var box = (Autodesk.Revit.UI.TextBox)App.stkNameE[0];
+        Func<string, string> enter = name =>
         {
-          // The quality and name boxes are on the tools panel, built only behind the trial check.
-          App.isHKok = true;
-          Revit.Call(new App(), "CreateHKRibbonPanels", new UIControlledApplication(revit.Host.Application));
-          string message;
-          for (int i = 0; i < 11; i++) revit.Host.RunCommand("SOLLELIX.CmdIncQuality", out message);
-          Assert.Equal("20", Stored("CurveQuality"));
-          for (int i = 0; i < 20; i++) revit.Host.RunCommand("SOLLELIX.CmdDecQuality", out message);
-          revit.Run();
-          Assert.Equal("1", Stored("CurveQuality"));
-          App.HistoryNames.Clear();
-          App.HistoryNamesDepth = 3;
-          var box = (Autodesk.Revit.UI.TextBox)App.stkNameE[0];
-          Func<string, string> enter = name =>
-          {
-            box.Value = name;
-            box.RaiseEnterPressed();
-            return Stored("HistoryNames");
-          };
-          enter("Brick");
-          enter("Tile");
-          Assert.Equal("Brick,Tile", enter("Brick"));
-          enter("Stone");
-          Assert.Equal("Slate,Stone,Brick", enter("Slate"));
-          App.defFillName = null;
-          App.CurveQuality = 7;
-          HatchSettings.GetSettings();
-          Assert.Equal("Slate 1", App.defFillName + " " + App.CurveQuality);
-        }
-        finally
-        {
-          App.isHKok = false;
-          App.stkNameE = App.stkTypeE = App.stkUnitE = App.stkOrientE = App.stkCurveQualE = App.stkPlainE = App.stkCustomE = null;
-          App.rbpExpanded = null;
-        }
+          box.Value = name;
+          box.RaiseEnterPressed();
+          return Stored("HistoryNames");
+        };
+        enter("Brick");
+        enter("Tile");
+        Assert.Equal("Brick,Tile", enter("Brick"));
+        enter("Stone");
+        Assert.Equal("Slate,Stone,Brick", enter("Slate"));
+        App.defFillName = null;
+        App.CurveQuality = 7;
+        HatchSettings.GetSettings();
+        Assert.Equal("Slate 1", App.defFillName + " " + App.CurveQuality);
       }
     }
   }

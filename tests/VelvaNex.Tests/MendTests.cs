@@ -9,15 +9,6 @@ namespace SOLLELIX.Tests
 {
   public class MendTests
   {
-    /// <summary>The ribbon with tools (behind the trial check, set by the test), built on a fresh application.</summary>
-    private static UIControlledApplication ToolsRibbon(Revit revit)
-    {
-      App.isHKok = true;
-      var uic = new UIControlledApplication(revit.Host.Application);
-      Revit.Call(new App(), "CreateHKRibbonPanels", uic);
-      return uic;
-    }
-
     /// <summary>Presses a visible button of that ribbon by its text, as Host.Press does on the host's own.</summary>
     private static Result Press(Revit revit, UIControlledApplication uic, string text)
     {
@@ -32,33 +23,26 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        try
-        {
-          UIControlledApplication uic = ToolsRibbon(revit);
-          // Every button of the tools ribbon names a command class the add-in has (Help and
-          // Website included, which would start a help viewer or a browser if run here).
-          var buttons = uic.RibbonPanels.SelectMany(p => p.GetItems())
-            .SelectMany(i => i is PulldownButton ? ((PulldownButton)i).GetItems() : new[] { i as PushButton }).Where(b => b != null);
-          Assert.All(buttons, b => Assert.True(typeof(IExternalCommand).IsAssignableFrom(revit.Host.AddInAssembly.GetType(b.ClassName)), b.ClassName));
-          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
-          Assert.True(App.rbpExpanded.Visible);
-          Assert.False(App.rbpCollapsed.Visible);
-          revit.Answers.Enqueue(TaskDialogResult.Yes);
-          Assert.Equal(Result.Succeeded, Press(revit, uic, "LineStyles"));
-          revit.Run();
-          var styles = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines).SubCategories.Cast<Category>().Select(c => c.Name).ToList();
-          Assert.Subset(styles.ToHashSet(), new[] { "=VelvaNexArrangement=", "=VelvaNexDots=", "=VelvaNexLines=", "=VelvaNexInfiniteLines=" }.ToHashSet());
-          revit.Answers.Enqueue(TaskDialogResult.Cancel);
-          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tutorial"));
-          Assert.StartsWith("VelvaNex Tutorial Project: Download ", revit.Dialogs.Last());
-          Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
-          Assert.False(App.rbpExpanded.Visible);
-          Assert.True(App.rbpCollapsed.Visible);
-        }
-        finally
-        {
-          App.isHKok = false;
-        }
+        UIControlledApplication uic = revit.ToolsRibbon();
+        // Every button of the tools ribbon names a command class the add-in has (Help and
+        // Website included, which would start a help viewer or a browser if run here).
+        var buttons = uic.RibbonPanels.SelectMany(p => p.GetItems())
+          .SelectMany(i => i is PulldownButton ? ((PulldownButton)i).GetItems() : new[] { i as PushButton }).Where(b => b != null);
+        Assert.All(buttons, b => Assert.True(typeof(IExternalCommand).IsAssignableFrom(revit.Host.AddInAssembly.GetType(b.ClassName)), b.ClassName));
+        Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
+        Assert.True(App.rbpExpanded.Visible);
+        Assert.False(App.rbpCollapsed.Visible);
+        revit.Answers.Enqueue(TaskDialogResult.Yes);
+        Assert.Equal(Result.Succeeded, Press(revit, uic, "LineStyles"));
+        revit.Run();
+        var styles = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines).SubCategories.Cast<Category>().Select(c => c.Name).ToList();
+        Assert.Subset(styles.ToHashSet(), new[] { "=VelvaNexArrangement=", "=VelvaNexDots=", "=VelvaNexLines=", "=VelvaNexInfiniteLines=" }.ToHashSet());
+        revit.Answers.Enqueue(TaskDialogResult.Cancel);
+        Assert.Equal(Result.Succeeded, Press(revit, uic, "Tutorial"));
+        Assert.StartsWith("VelvaNex Tutorial Project: Download ", revit.Dialogs.Last());
+        Assert.Equal(Result.Succeeded, Press(revit, uic, "Tools"));
+        Assert.False(App.rbpExpanded.Visible);
+        Assert.True(App.rbpCollapsed.Visible);
       }
     }
 
@@ -67,21 +51,14 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        try
-        {
-          UIControlledApplication uic = ToolsRibbon(revit);
-          Press(revit, uic, "Tools");
-          Press(revit, uic, "Keep Readable");
-          Assert.Equal(FillPatternHostOrientation.AsText, App.defHostOrientation);
-          Assert.Equal("Keep Readable", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
-          Press(revit, uic, "Align With Element");
-          Assert.Equal(FillPatternHostOrientation.ToHost, App.defHostOrientation);
-          Assert.Equal("Align with element", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
-        }
-        finally
-        {
-          App.isHKok = false;
-        }
+        UIControlledApplication uic = revit.ToolsRibbon();
+        Press(revit, uic, "Tools");
+        Press(revit, uic, "Keep Readable");
+        Assert.Equal(FillPatternHostOrientation.AsText, App.defHostOrientation);
+        Assert.Equal("Keep Readable", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
+        Press(revit, uic, "Align With Element");
+        Assert.Equal(FillPatternHostOrientation.ToHost, App.defHostOrientation);
+        Assert.Equal("Align with element", HatchSettings.DefaultGetRegKey("FillOrientation", ""));
       }
     }
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
 using Microsoft.Win32;
 using RevitHost;
 using Xunit;
@@ -69,6 +70,18 @@ namespace SOLLELIX.Tests
       App.SHK.ExePath = Editor;
     }
 
+    /// <summary>
+    /// Behind the trial check: the ribbon with tools, as a detected VelvaNex gives it, built on a
+    /// fresh application of the host; Dispose takes the state back.
+    /// </summary>
+    public UIControlledApplication ToolsRibbon(Host host = null)
+    {
+      App.isHKok = true;
+      var uic = new UIControlledApplication((host ?? Host).Application);
+      Call(new App(), "CreateHKRibbonPanels", uic);
+      return uic;
+    }
+
     /// <summary>Presses the ribbon's Fill Manager button and runs the request it raises.</summary>
     public VelvaNexForm FillManager()
     {
@@ -127,7 +140,11 @@ namespace SOLLELIX.Tests
       if (App.HKForm != null) App.HKForm.Dispose();
       App.HKForm = null;
       TaskDialog.Responder = null;
+      Selection.Picker = null;
       messageBoxes.Dispose();
+      App.isHKok = App.isTrial = false;
+      App.stkNameE = App.stkTypeE = App.stkUnitE = App.stkOrientE = App.stkCurveQualE = App.stkPlainE = App.stkCustomE = null;
+      App.rbpExpanded = null;
       Registry.CurrentUser.DeleteSubKeyTree(App.SKCU, false);
     }
   }

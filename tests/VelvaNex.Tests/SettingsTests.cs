@@ -30,18 +30,9 @@ namespace SOLLELIX.Tests
         // A new start builds its panel under the stored name; with tools, the fold makes a slide-out.
         Host again = Host.Start(Path.Combine(Revit.Folder, "VelvaNexTrial2016.addin"));
         Assert.Equal("My Fills", again.UIControlledApplication.RibbonPanels.Single().Name);
-        try
-        {
-          App.isHKok = true;
-          var uic = new Autodesk.Revit.UI.UIControlledApplication(again.Application);
-          Revit.Call(new App(), "CreateHKRibbonPanels", uic);
-          Assert.Equal(new[] { "My Fills", "My Fills " }, uic.RibbonPanels.Select(p => p.Name));
-          Assert.True(uic.RibbonPanels[1].SlideOutIndex > 0);
-        }
-        finally
-        {
-          App.isHKok = false;
-        }
+        var uic = revit.ToolsRibbon(again);
+        Assert.Equal(new[] { "My Fills", "My Fills " }, uic.RibbonPanels.Select(p => p.Name));
+        Assert.True(uic.RibbonPanels[1].SlideOutIndex > 0);
       }
     }
 

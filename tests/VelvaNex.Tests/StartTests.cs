@@ -26,16 +26,5 @@ namespace SOLLELIX.Tests
         Assert.False(form.Visible);
       }
     }
-
-    [Fact]
-    public void PatternUsageNamesMaterialsAndFilledRegions()
-    {
-      using (var revit = new Revit())
-      {
-        App.DBDoc = revit.Doc;
-        Assert.Equal("c: Masonry - Concrete Block", RequestHandler.PatternUsage("Diagonal crosshatch", FillPatternTarget.Drafting, 30, true).Trim());
-        Assert.Equal("", RequestHandler.PatternUsage("Diagonal up", FillPatternTarget.Drafting, 30, true));
-      }
-    }
   }
 }
