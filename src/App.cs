@@ -479,6 +479,7 @@ public class App : IExternalApplication
 		// closed as well.
 		HKDocForms.Clear();
 		if (HKForm != null) HKForm.Close();
+		HKForm = null; // the next Fill Manager press makes a form for the active document
     }
     internal void ViewActivated(object sender, ViewActivatedEventArgs e)
     {
@@ -1031,6 +1032,7 @@ public class App : IExternalApplication
 	private void OpenCbox(object sender, ComboBoxDropDownOpenedEventArgs args)
 	{
 	    ComboBox CMB = sender as ComboBox;
+		DBDoc = args.Application.ActiveUIDocument.Document; // the list reads the active document, as the commands do
 		// A zero count means no list entries other than the default name; the stack then switches
 		// straight to the text box.
 		if(RefreshNameComboBox(CMB)==0) {HidePanel(stkTypeE);ShowPanel(stkNameE);}

@@ -468,8 +468,8 @@ namespace SOLLELIX
 			this.txtDenominator.TextChanged -= txt_TextChanged;
 			this.txtNumerator.TextChanged -= txt_TextChanged;
 			this.txtRotate.TextChanged -= txt_TextChanged;
-			this.cmbOrient.TextChanged -= cmbOrient_TextChanged;
-			this.cmbType.TextChanged -= cmbType_TextChanged;
+			this.cmbOrient.SelectedIndexChanged -= cmbOrient_TextChanged;
+			this.cmbType.SelectedIndexChanged -= cmbType_TextChanged;
 			this.txtPatName.TextChanged -= txtPatName_TextChanged;
 
 			this.txtDenominator.Text = "1";
@@ -488,8 +488,8 @@ namespace SOLLELIX
 			this.txtDenominator.TextChanged += txt_TextChanged;
 			this.txtNumerator.TextChanged += txt_TextChanged;
 			this.txtRotate.TextChanged += txt_TextChanged;
-			this.cmbOrient.TextChanged += cmbOrient_TextChanged;
-			this.cmbType.TextChanged += cmbType_TextChanged;
+			this.cmbOrient.SelectedIndexChanged += cmbOrient_TextChanged;
+			this.cmbType.SelectedIndexChanged += cmbType_TextChanged;
 			this.txtPatName.TextChanged += txtPatName_TextChanged;
 
 			//restore unit preferences
@@ -1080,11 +1080,15 @@ namespace SOLLELIX
 			if (tabStyle.SelectedTab == this.tpgEdit)  //change the payload, but not the tab
 			{
 				this.GetBasicTable(this.FPout);
-				tabStyle.TabPages.Remove(tpgTransform);
-				ttpRowPop.SetToolTip(tabStyle, "edit Basic or Custom fill");
-				int n = (tabStyle.Width - 3) / tabStyle.TabPages.Count;
-				tabStyle.ItemSize = new Size(n, tabStyle.ItemSize.Height);
-				tabStyle.Refresh();
+				// The tab pages change only after the TabControl's own Selected event is over.
+				BeginInvoke((MethodInvoker)delegate
+				{
+					tabStyle.TabPages.Remove(tpgTransform);
+					ttpRowPop.SetToolTip(tabStyle, "edit Basic or Custom fill");
+					int n = (tabStyle.Width - 3) / tabStyle.TabPages.Count;
+					tabStyle.ItemSize = new Size(n, tabStyle.ItemSize.Height);
+					tabStyle.Refresh();
+				});
 			}
 			else
 			{
@@ -1095,7 +1099,7 @@ namespace SOLLELIX
 					{
 						// Choosing the custom design tab hands FPout to the full editor and closes
 						// the popup.
-						Exit(RequestId.EditWithVelvaNex);
+						BeginInvoke((MethodInvoker)delegate { Exit(RequestId.EditWithVelvaNex); });
 					}
 					else
 					{
@@ -1188,6 +1192,8 @@ namespace SOLLELIX
 			// Off and inch both leave bIsMetric false. rdbOff separately turns the swatch grid
 			// off.
 			bIsMetric = (this.rdbMm.Checked);
+			// A loaded lines table shows the same lines in the new unit, as PutSimple reads them.
+			if (tabStyle.SelectedTab == this.tpgEdit) this.GetBasicTable(this.FPout);
 			PopupRepaint();
 		}
 
@@ -1279,11 +1285,6 @@ namespace SOLLELIX
 					txtBox.Text = W.tbx.Text;
 				}
 			}
-		}
-
-		private void txt_MouseClick(object sender, MouseEventArgs e)
-		{
-			txtGo(sender, e);
 		}
 
 		private void txt_Click(object sender, EventArgs e)
@@ -1505,7 +1506,6 @@ namespace SOLLELIX
 			this.txtY.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpRowPop.SetToolTip(this.txtY, "vertical translation (units)");
 			this.txtY.Click += new System.EventHandler(this.txt_Click);
-			this.txtY.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtY.TextChanged += new System.EventHandler(this.txt_TextChanged);
 			// 
 			// txtX
@@ -1522,7 +1522,6 @@ namespace SOLLELIX
 			this.txtX.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpRowPop.SetToolTip(this.txtX, "horizontal translation (units)");
 			this.txtX.Click += new System.EventHandler(this.txt_Click);
-			this.txtX.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtX.TextChanged += new System.EventHandler(this.txt_TextChanged);
 			// 
 			// label6
@@ -1559,7 +1558,6 @@ namespace SOLLELIX
 			this.txtRotate.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpRowPop.SetToolTip(this.txtRotate, "rotation about origin in degrees");
 			this.txtRotate.Click += new System.EventHandler(this.txt_Click);
-			this.txtRotate.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtRotate.TextChanged += new System.EventHandler(this.txt_TextChanged);
 			// 
 			// label3
@@ -1596,7 +1594,6 @@ namespace SOLLELIX
 			this.txtDenominator.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpRowPop.SetToolTip(this.txtDenominator, "scale factor denominator");
 			this.txtDenominator.Click += new System.EventHandler(this.txt_Click);
-			this.txtDenominator.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtDenominator.TextChanged += new System.EventHandler(this.txt_TextChanged);
 			// 
 			// txtNumerator
@@ -1613,7 +1610,6 @@ namespace SOLLELIX
 			this.txtNumerator.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpRowPop.SetToolTip(this.txtNumerator, "scale factor numerator");
 			this.txtNumerator.Click += new System.EventHandler(this.txt_Click);
-			this.txtNumerator.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtNumerator.TextChanged += new System.EventHandler(this.txt_TextChanged);
 			// 
 			// label4
@@ -1798,7 +1794,7 @@ namespace SOLLELIX
 			this.cmbType.TabIndex = 1;
 			this.cmbType.Tag = "3110";
 			this.ttpRowPop.SetToolTip(this.cmbType, "change fill pattern type here");
-			this.cmbType.TextChanged += new System.EventHandler(this.cmbType_TextChanged);
+			this.cmbType.SelectedIndexChanged += new System.EventHandler(this.cmbType_TextChanged);
 			this.cmbType.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.RowPopupForm_HelpRequested);
 			// 
 			// cmbOrient
@@ -1818,7 +1814,7 @@ namespace SOLLELIX
 			this.cmbOrient.TabIndex = 2;
 			this.cmbOrient.Tag = "3120";
 			this.ttpRowPop.SetToolTip(this.cmbOrient, "change fill pattern orientation here");
-			this.cmbOrient.TextChanged += new System.EventHandler(this.cmbOrient_TextChanged);
+			this.cmbOrient.SelectedIndexChanged += new System.EventHandler(this.cmbOrient_TextChanged);
 			this.cmbOrient.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.RowPopupForm_HelpRequested);
 			// 
 			// txtPatName
@@ -1834,7 +1830,6 @@ namespace SOLLELIX
 			this.txtPatName.Tag = "3100";
 			this.ttpRowPop.SetToolTip(this.txtPatName, "specify fill pattern name ");
 			this.txtPatName.Click += new System.EventHandler(this.txt_Click);
-			this.txtPatName.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txt_MouseClick);
 			this.txtPatName.TextChanged += new System.EventHandler(this.txtPatName_TextChanged_1);
 			this.txtPatName.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.RowPopupForm_HelpRequested);
 			// 

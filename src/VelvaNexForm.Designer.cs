@@ -192,6 +192,7 @@ namespace SOLLELIX
       this.dgvAllPat.CellMouseEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAllPat_CellMouseEnter);
       this.dgvAllPat.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvAllPat_CellPainting);
       this.dgvAllPat.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.dgvAllPat_CellValidating);
+      this.dgvAllPat.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAllPat_CellValueChanged);
       this.dgvAllPat.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dgvAllPat_EditingControlShowing);
       this.dgvAllPat.RowContextMenuStripNeeded += new System.Windows.Forms.DataGridViewRowContextMenuStripNeededEventHandler(this.dgvAllPat_RowContextMenuStripNeeded);
       this.dgvAllPat.SelectionChanged += new System.EventHandler(this.dgvAllPat_SelectionChanged);
@@ -427,7 +428,6 @@ namespace SOLLELIX
       this.txtMaxSwatch.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
       this.ttpHKForm.SetToolTip(this.txtMaxSwatch, "set swatch grid maximum to show between 10 and 10000");
       this.txtMaxSwatch.Click += new System.EventHandler(this.txtMaxSwatch_Click);
-      this.txtMaxSwatch.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txtMaxSwatch_MouseClick);
       this.txtMaxSwatch.TextChanged += new System.EventHandler(this.txtMaxSwatch_TextChanged);
       this.txtMaxSwatch.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.VelvaNexForm_HelpRequested);
       // 

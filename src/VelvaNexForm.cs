@@ -589,6 +589,7 @@ namespace SOLLELIX
             // Only the type or orientation changes here. The name is kept and checked against a
             // new target; a change of orientation alone keeps the target and needs no check.
             if (App.newTarget == App.oldTarget ? comboChoice != dgvCellCurrent.FormattedValue.ToString() : AssentToOverwrite(App.oldName, App.newTarget)) MakeRequest(RequestId.validateType);
+            else dgvAllPat.CancelEdit(); // a refused change leaves the fill's own type in the cell
           }
           dgvAllPat.EndEdit();
         }

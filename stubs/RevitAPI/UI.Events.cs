@@ -17,7 +17,13 @@ namespace Autodesk.Revit.UI.Events
         public View CurrentActiveView { get; private set; }
     }
 
-    public class ComboBoxDropDownOpenedEventArgs : EventArgs
+    /// <summary>A ribbon item's event: the application whose ribbon raised it.</summary>
+    public class RibbonItemEventArgs : EventArgs
+    {
+        public UIApplication Application { get; internal set; }
+    }
+
+    public class ComboBoxDropDownOpenedEventArgs : RibbonItemEventArgs
     {
     }
 

@@ -293,10 +293,10 @@ namespace Autodesk.Revit.UI
 
         public IList<ComboBoxMember> GetItems() { return members.AsReadOnly(); }
 
-        public void RaiseDropDownOpened()
+        public void RaiseDropDownOpened(UIApplication application)
         {
             var handler = DropDownOpened;
-            if (handler != null) handler(this, new ComboBoxDropDownOpenedEventArgs());
+            if (handler != null) handler(this, new ComboBoxDropDownOpenedEventArgs { Application = application });
         }
 
         public void RaiseDropDownClosed()

@@ -226,7 +226,7 @@ namespace RevitHost
                 var combo = (RibbonComboBox)item;
                 var box = new System.Windows.Forms.ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 180 };
                 FillComboBox(box, combo);
-                box.DropDown += (s, e) => { combo.RaiseDropDownOpened(); FillComboBox(box, combo); };
+                box.DropDown += (s, e) => { combo.RaiseDropDownOpened(host.UIApplication); FillComboBox(box, combo); };
                 box.SelectionChangeCommitted += (s, e) => SetCurrent(box, combo);
                 box.DropDownClosed += (s, e) => { SetCurrent(box, combo); combo.RaiseDropDownClosed(); RefreshLater(); };
                 control = box;

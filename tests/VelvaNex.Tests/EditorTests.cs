@@ -116,14 +116,8 @@ namespace SOLLELIX.Tests
         form.dgvAllPat.CurrentCell = revit.Row("Crosshatch").Cells["PatName"];
         Revit.Call(form, "dgvAllPat_DoubleClick", form.dgvAllPat, EventArgs.Empty);
         Form first = App.PoppedRowForms.Single();
-        try
-        {
-          Revit.Field<TabControl>(first, "tabStyle").SelectedTab = Revit.Field<TabPage>(first, "tpgDesign");
-        }
-        catch (ArgumentOutOfRangeException)
-        {
-          // Mono's TabControl reads SelectedTab again after the handler has closed the popup.
-        }
+        Revit.Field<TabControl>(first, "tabStyle").SelectedTab = Revit.Field<TabPage>(first, "tpgDesign");
+        Application.DoEvents();
         Assert.True(first.IsDisposed);
         revit.Run();
         Form second = App.PoppedRowForms.Single();

@@ -83,6 +83,19 @@ namespace SOLLELIX.Tests
         Assert.Null(revit.Fill("Diagonal up"));
         Assert.Equal(45 * Deg, revit.Fill("Rising lines").GetFillPattern().GetFillGrid(0).Angle, 9);
         Assert.NotNull(revit.Row("Rising lines"));
+        // Escape in the overlay leaves the grid's own cell editor, whose commit renames the fill too.
+        Type();
+        DataGridView grid = App.HKForm.dgvAllPat;
+        grid.CurrentCell = revit.Row("Crosshatch").Cells["PatName"];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = "Crosshatch fine";
+        grid.EndEdit();
+        revit.Run();
+        Assert.Null(revit.Fill("Crosshatch"));
+        Assert.NotNull(revit.Row("Crosshatch fine"));
+        // The refreshes of the list after each rename renamed nothing else.
+        var names = new FilteredElementCollector(revit.Doc).OfClass(typeof(FillPatternElement)).Cast<FillPatternElement>().Select(f => f.Name);
+        Assert.Equal(new[] { "<Solid fill>", "Block 8x16", "Crosshatch fine", "Diagonal crosshatch", "Diagonal down", "Rising lines", "Tile 12\"" }, names.OrderBy(n => n, StringComparer.Ordinal));
       }
     }
 
@@ -91,15 +104,17 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
+        FillPatternElement.Create(revit.Doc, new FillPattern("Tile 12\"", FillPatternTarget.Drafting, FillPatternHostOrientation.ToView, 0, Inch));
         VelvaNexForm form = revit.FillManager();
-        form.dgvAllPat.CurrentCell = revit.Row("Diagonal up").Cells["PatType"];
-        form.dgvAllPat.BeginEdit(true);
-        ((ComboBox)form.dgvAllPat.EditingControl).SelectedIndex = 3;
-        Application.DoEvents();
-        revit.Run();
+        PickType(revit, revit.Row("Diagonal up"), 3);
         Assert.Null(revit.Fill("Diagonal up"));
         Assert.NotNull(revit.Fill("Diagonal up", FillPatternTarget.Model));
         Assert.Equal("Model", revit.Row("Diagonal up").Cells["PatType"].Value);
+        // A move onto a drafting fill of the same name is refused, and the cell keeps the fill's own type.
+        DataGridViewRow tile = form.dgvAllPat.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["PatName"].Value == "Tile 12\"" && (string)r.Cells["PatType"].Value == "Model");
+        PickType(revit, tile, 0);
+        Assert.StartsWith("Fill Exists: ", revit.Dialogs.Single());
+        Assert.Equal("Model", tile.Cells["PatType"].Value);
       }
     }
 
@@ -114,10 +129,12 @@ namespace SOLLELIX.Tests
         Enter(popup, "txtDenominator", "2");
         Enter(popup, "txtRotate", "30");
         Enter(popup, "txtX", "1");
+        Revit.Field<ComboBox>(popup, "cmbOrient").SelectedItem = "Keep Readable";
         Assert.Equal("Replace", popup.tsbOk.Text);
         popup.tsbOk.PerformClick();
         revit.Run();
         Assert.Empty(App.PoppedRowForms);
+        Assert.Equal(FillPatternHostOrientation.AsText, revit.Fill("Diagonal up").GetFillPattern().HostOrientation);
         FillGrid grid = revit.Fill("Diagonal up").GetFillPattern().GetFillGrid(0);
         Assert.Equal(1.5 * Inch / 16, grid.Offset, 9);
         Assert.Equal(75 * Deg, grid.Angle, 9);
@@ -133,8 +150,13 @@ namespace SOLLELIX.Tests
         revit.FillManager();
         RowPopupForm popup = Popup(revit, "EditMenuItem", "Crosshatch").Single();
         Revit.Field<TabControl>(popup, "tabStyle").SelectedTab = Revit.Field<TabPage>(popup, "tpgEdit");
+        Application.DoEvents();
+        Assert.True(Revit.Field<TabPage>(popup, "tpgEdit").Visible);
         var table = Revit.Field<DataGridView>(popup, "dgrSimple");
         Assert.Equal(2, table.Rows.Count);
+        // Loaded in inches, the lines are shown and read in mm after a switch of units.
+        Revit.Field<RadioButton>(popup, "rdbMm").PerformClick();
+        Assert.Equal(3.175, (double)table.Rows[1].Cells["Spacing"].Value, 9);
         Revit.Call(popup, "lblAddLine_Click", null, EventArgs.Empty);
         table.CurrentCell = table.Rows[0].Cells["Angle"];
         Revit.Call(popup, "lblDelLine_Click", null, EventArgs.Empty);
@@ -142,8 +164,8 @@ namespace SOLLELIX.Tests
         table.CurrentCell = table.Rows[0].Cells["OriginX"];
         Revit.WhenShown<PointEntryForm>(f =>
         {
-          Revit.Field<TextBox>(f, "txtX").Text = "0.5";
-          Revit.Field<TextBox>(f, "txtY").Text = "0.25";
+          Revit.Field<TextBox>(f, "txtX").Text = "12.7";
+          Revit.Field<TextBox>(f, "txtY").Text = "6.35";
           Revit.Field<Button>(f, "btnOk").PerformClick();
         });
         Revit.Call(popup, "dgrSimple_CellMouseClick", table, new DataGridViewCellMouseEventArgs(1, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
@@ -154,8 +176,9 @@ namespace SOLLELIX.Tests
         Assert.Equal(90 * Deg, grids[0].Angle, 9);
         Assert.Equal(0.5 * Inch, grids[0].Origin.U, 9);
         Assert.Equal(0.25 * Inch, grids[0].Origin.V, 9);
+        Assert.Equal(0.125 * Inch, grids[0].Offset, 9);
         Assert.Equal(0, grids[1].Angle, 9);
-        Assert.Equal(0.125 * Inch, grids[1].Offset, 9);
+        Assert.Equal(3 / 304.8, grids[1].Offset, 9);
       }
     }
 
@@ -170,9 +193,10 @@ namespace SOLLELIX.Tests
         Assert.Equal("Diagonal up 2", first.txtPatName.Text);
         Assert.Equal("Diagonal up 3", second.txtPatName.Text);
         Assert.Equal("Add", second.tsbOk.Text);
+        second.cmbType.SelectedItem = "Model";
         second.tsbOk.PerformClick();
         revit.Run();
-        Assert.Equal(45 * Deg, revit.Fill("Diagonal up 3").GetFillPattern().GetFillGrid(0).Angle, 9);
+        Assert.Equal(45 * Deg, revit.Fill("Diagonal up 3", FillPatternTarget.Model).GetFillPattern().GetFillGrid(0).Angle, 9);
         Assert.Null(revit.Fill("Diagonal up 2"));
         Assert.Equal(8, form.dgvAllPat.Rows.Count);
       }
@@ -235,6 +259,48 @@ namespace SOLLELIX.Tests
         Revit.Field<TextBox>(popup, "txtNumerator").Text = "0";
         Assert.False(popup.tsbOk.Enabled);
       }
+    }
+
+    /// <summary>Picks an item in the row's Type/Orientation combo cell, as the user does, and runs the request.</summary>
+    static void PickType(Revit revit, DataGridViewRow row, int item)
+    {
+      App.HKForm.dgvAllPat.CurrentCell = row.Cells["PatType"];
+      App.HKForm.dgvAllPat.BeginEdit(true);
+      ((ComboBox)App.HKForm.dgvAllPat.EditingControl).SelectedIndex = item;
+      Application.DoEvents();
+      revit.Run();
+    }
+
+    [Fact]
+    public void OneClickOnAValueBoxOpensOneOverlay()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        Assert.Equal(1, Overlays(form.txtMaxSwatch));
+        RowPopupForm popup = Popup(revit, "EditMenuItem", "Diagonal up").Single();
+        Assert.Equal(1, Overlays(Revit.Field<TextBox>(popup, "txtRotate")));
+      }
+    }
+
+    /// <summary>A left click on the box as the mouse makes it (button down, then up); gives back how many overlays it opened, each left with Escape.</summary>
+    static int Overlays(TextBox box)
+    {
+      var seen = new List<txtForm>();
+      var timer = new Timer { Interval = 50 };
+      timer.Tick += (s, e) =>
+      {
+        txtForm f = Application.OpenForms.OfType<txtForm>().FirstOrDefault(o => o.Visible && !seen.Contains(o));
+        if (f == null) return;
+        seen.Add(f);
+        Revit.Call(f, "ProcessCmdKey", new Message(), Keys.Escape);
+      };
+      timer.Start();
+      var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+      foreach (int message in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP at (5, 5)
+        wndProc.Invoke(box, new object[] { Message.Create(box.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), (IntPtr)0x50005) });
+      timer.Dispose();
+      return seen.Count;
     }
 
     static object[] Cells(DataGridViewRow row, params string[] columns)

@@ -282,6 +282,20 @@ namespace SOLLELIX.Tests
     }
 
     [Fact]
+    public void DefaultNameListOpensFirstThingOnTheActiveDocumentsNames()
+    {
+      using (var revit = new Revit())
+      {
+        revit.ToolsRibbon();
+        var combo = (Autodesk.Revit.UI.ComboBox)App.stkTypeE[0];
+        combo.RaiseDropDownOpened(revit.Host.UIApplication);
+        var names = combo.GetItems().Where(m => m.Visible).Select(m => m.ItemText).ToList();
+        Assert.Contains("Crosshatch", names);
+        Assert.Contains("Drafting 1", names);
+      }
+    }
+
+    [Fact]
     public void CurveQualityIsClampedAndNameHistoryKeepsRecentNamesFirst()
     {
       using (var revit = new Revit())

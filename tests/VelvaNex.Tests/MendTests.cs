@@ -139,6 +139,25 @@ namespace SOLLELIX.Tests
     }
 
     [Fact]
+    public void AfterTheActiveDocumentClosesFillManagerListsTheOtherDocument()
+    {
+      using (var revit = new Revit())
+      {
+        Document second = RevitHost.Host.NewDocument(revit.Host.Application, "Project2");
+        second.PathName = "C:\\Projects\\Project2.rvt";
+        revit.Host.Open(second);
+        FillPatternElement.Create(second, new FillPattern("Only in Project2", FillPatternTarget.Drafting, FillPatternHostOrientation.ToView, 0, 0.1));
+        revit.FillManager();
+        Assert.NotNull(revit.Row("Only in Project2"));
+        revit.Host.Close(second);
+        VelvaNexForm form = revit.FillManager();
+        Assert.True(form.Visible);
+        Assert.Null(revit.Row("Only in Project2"));
+        Assert.Equal(7, form.dgvAllPat.Rows.Count);
+      }
+    }
+
+    [Fact]
     public void SwitchingDocumentsClosesEveryPopup()
     {
       using (var revit = new Revit())
