@@ -106,13 +106,13 @@ namespace SOLLELIX.Tests
       {
         FillPatternElement.Create(revit.Doc, new FillPattern("Tile 12\"", FillPatternTarget.Drafting, FillPatternHostOrientation.ToView, 0, Inch));
         VelvaNexForm form = revit.FillManager();
-        PickType(revit, revit.Row("Diagonal up"), 3);
+        revit.PickType(revit.Row("Diagonal up"), 3);
         Assert.Null(revit.Fill("Diagonal up"));
         Assert.NotNull(revit.Fill("Diagonal up", FillPatternTarget.Model));
         Assert.Equal("Model", revit.Row("Diagonal up").Cells["PatType"].Value);
         // A move onto a drafting fill of the same name is refused, and the cell keeps the fill's own type.
         DataGridViewRow tile = form.dgvAllPat.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["PatName"].Value == "Tile 12\"" && (string)r.Cells["PatType"].Value == "Model");
-        PickType(revit, tile, 0);
+        revit.PickType(tile, 0);
         Assert.StartsWith("Fill Exists: ", revit.Dialogs.Single());
         Assert.Equal("Model", tile.Cells["PatType"].Value);
       }
@@ -259,16 +259,6 @@ namespace SOLLELIX.Tests
         Revit.Field<TextBox>(popup, "txtNumerator").Text = "0";
         Assert.False(popup.tsbOk.Enabled);
       }
-    }
-
-    /// <summary>Picks an item in the row's Type/Orientation combo cell, as the user does, and runs the request.</summary>
-    static void PickType(Revit revit, DataGridViewRow row, int item)
-    {
-      App.HKForm.dgvAllPat.CurrentCell = row.Cells["PatType"];
-      App.HKForm.dgvAllPat.BeginEdit(true);
-      ((ComboBox)App.HKForm.dgvAllPat.EditingControl).SelectedIndex = item;
-      Application.DoEvents();
-      revit.Run();
     }
 
     [Fact]

@@ -67,14 +67,8 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        // As the user does: the Type/Orientation cell of a drafting fill, its combo, another
-        // orientation; the form posts its EndEdit, which runs with the next messages.
-        DataGridView grid = revit.FillManager().dgvAllPat;
-        grid.CurrentCell = revit.Row("Diagonal up").Cells["PatType"];
-        Assert.True(grid.BeginEdit(false));
-        ((System.Windows.Forms.ComboBox)grid.EditingControl).SelectedIndex = 1;
-        Application.DoEvents();
-        revit.Run();
+        revit.FillManager();
+        revit.PickType(revit.Row("Diagonal up"), 1);
         Assert.Equal(FillPatternHostOrientation.AsText, revit.Fill("Diagonal up").GetFillPattern().HostOrientation);
         Assert.Equal("Drafting/Keep Readable", revit.Row("Diagonal up").Cells["PatType"].Value);
       }

@@ -97,6 +97,19 @@ namespace SOLLELIX.Tests
       for (int i = 0; i < 10 && ExternalEvent.RunPending() > 0; i++) Application.DoEvents();
     }
 
+    /// <summary>
+    /// Picks an item in the row's Type/Orientation combo cell, as the user does: the form posts its
+    /// EndEdit, which runs with the next messages; then the request runs.
+    /// </summary>
+    public void PickType(DataGridViewRow row, int item)
+    {
+      App.HKForm.dgvAllPat.CurrentCell = row.Cells["PatType"];
+      Assert.True(App.HKForm.dgvAllPat.BeginEdit(false));
+      ((System.Windows.Forms.ComboBox)App.HKForm.dgvAllPat.EditingControl).SelectedIndex = item;
+      Application.DoEvents();
+      Run();
+    }
+
     public DataGridViewRow Row(string name)
     {
       return App.HKForm.dgvAllPat.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["PatName"].Value == name);
