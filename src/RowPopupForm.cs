@@ -448,6 +448,7 @@ namespace SOLLELIX
 			}
 
 			//position the form
+			this.StartPosition = FormStartPosition.Manual;
 			if (App.PoppedRowForms.Count > 0)
 			{
 				Form FM = (Form)App.PoppedRowForms[App.PoppedRowForms.Count - 1];

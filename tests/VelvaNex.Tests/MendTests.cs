@@ -169,5 +169,20 @@ namespace SOLLELIX.Tests
         Assert.All(popups, p => Assert.False(p.Visible));
       }
     }
+    [Fact]
+    public void EditOfTwoRowsOpensTheSecondPopupBelowRightOfTheFirst()
+    {
+      using (var revit = new Revit())
+      {
+        VelvaNexForm form = revit.FillManager();
+        foreach (string name in new[] { "Block 8x16", "Crosshatch" }) revit.Row(name).Selected = true;
+        Revit.Call(form, "SetOptions");
+        Revit.Field<ToolStripMenuItem>(form, "EditMenuItem").PerformClick();
+        Application.DoEvents();
+        Form first = App.PoppedRowForms[0], second = App.PoppedRowForms[1];
+        Assert.True(second.Visible);
+        Assert.Equal(new System.Drawing.Point(first.Left + 30, first.Top + 30), second.Location);
+      }
+    }
   }
 }
