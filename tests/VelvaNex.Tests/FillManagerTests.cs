@@ -124,7 +124,7 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         revit.FillManager();
-        RowPopupForm popup = Popup(revit, "EditMenuItem", "Diagonal up").Single();
+        RowPopupForm popup = revit.Popup("EditMenuItem", "Diagonal up").Single();
         Enter(popup, "txtNumerator", "3");
         Enter(popup, "txtDenominator", "2");
         Enter(popup, "txtRotate", "30");
@@ -148,7 +148,7 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         revit.FillManager();
-        RowPopupForm popup = Popup(revit, "EditMenuItem", "Crosshatch").Single();
+        RowPopupForm popup = revit.Popup("EditMenuItem", "Crosshatch").Single();
         Revit.Field<TabControl>(popup, "tabStyle").SelectedTab = Revit.Field<TabPage>(popup, "tpgEdit");
         Application.DoEvents();
         Assert.True(Revit.Field<TabPage>(popup, "tpgEdit").Visible);
@@ -188,8 +188,8 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         VelvaNexForm form = revit.FillManager();
-        RowPopupForm first = Popup(revit, "DuplicateMenuItem", "Diagonal up").Single();
-        RowPopupForm second = Popup(revit, "DuplicateMenuItem", "Diagonal up").Single();
+        RowPopupForm first = revit.Popup("DuplicateMenuItem", "Diagonal up").Single();
+        RowPopupForm second = revit.Popup("DuplicateMenuItem", "Diagonal up").Single();
         Assert.Equal("Diagonal up 2", first.txtPatName.Text);
         Assert.Equal("Diagonal up 3", second.txtPatName.Text);
         Assert.Equal("Add", second.tsbOk.Text);
@@ -208,7 +208,7 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         revit.FillManager();
-        RowPopupForm popup = Popup(revit, "CombineMenuItem", "Diagonal up", "Diagonal down").Single();
+        RowPopupForm popup = revit.Popup("CombineMenuItem", "Diagonal up", "Diagonal down").Single();
         Assert.Equal("<<Combined>>", popup.txtPatName.Text);
         popup.tsbOk.PerformClick();
         revit.Run();
@@ -224,10 +224,10 @@ namespace SOLLELIX.Tests
       {
         revit.FillManager();
         string[] five = { "Crosshatch", "Diagonal crosshatch", "Diagonal down", "Diagonal up", "Tile 12\"" };
-        Assert.Empty(Popup(revit, "CombineMenuItem", five.Take(4).ToArray()));
-        Popup(revit, "EditMenuItem", five);
-        Popup(revit, "EditMenuItem", five);
-        Assert.Empty(Popup(revit, "EditMenuItem", five));
+        Assert.Empty(revit.Popup("CombineMenuItem", five.Take(4).ToArray()));
+        revit.Popup("EditMenuItem", five);
+        revit.Popup("EditMenuItem", five);
+        Assert.Empty(revit.Popup("EditMenuItem", five));
         Assert.Equal(new[] { "Invalid: Combine 3 or less fills at one time", "Invalid: Operation resulting in > 12 simultaneous editing Forms denied." }, revit.Dialogs);
         Assert.Equal(10, App.PoppedRowForms.Count);
       }
@@ -253,7 +253,7 @@ namespace SOLLELIX.Tests
         Assert.Equal(200, App.MaxSwatchGrids);
         Assert.Equal("200", HatchSettings.DefaultGetRegKey("MaxSwatchGrids", null));
         // In the popup, a scale of 0 is refused by the overlay, and a 0 that gets in disables Ok.
-        RowPopupForm popup = Popup(revit, "EditMenuItem", "Diagonal up").Single();
+        RowPopupForm popup = revit.Popup("EditMenuItem", "Diagonal up").Single();
         Assert.Equal(new[] { "0" }, Enter(popup, "txtDenominator", "0"));
         Assert.True(popup.tsbOk.Enabled);
         Revit.Field<TextBox>(popup, "txtNumerator").Text = "0";
@@ -268,7 +268,7 @@ namespace SOLLELIX.Tests
       {
         VelvaNexForm form = revit.FillManager();
         Assert.Equal(1, Overlays(form.txtMaxSwatch));
-        RowPopupForm popup = Popup(revit, "EditMenuItem", "Diagonal up").Single();
+        RowPopupForm popup = revit.Popup("EditMenuItem", "Diagonal up").Single();
         Assert.Equal(1, Overlays(Revit.Field<TextBox>(popup, "txtRotate")));
       }
     }
@@ -343,17 +343,6 @@ namespace SOLLELIX.Tests
       App.HKForm.dgvAllPat.CancelEdit();
       revit.Run();
       return refused;
-    }
-
-    /// <summary>Selects the rows and clicks the menu item; gives back the popups it opened.</summary>
-    static List<RowPopupForm> Popup(Revit revit, string menuItem, params string[] names)
-    {
-      int open = App.PoppedRowForms.Count;
-      App.HKForm.dgvAllPat.ClearSelection();
-      foreach (string name in names) revit.Row(name).Selected = true;
-      Revit.Call(App.HKForm, "SetOptions");
-      Revit.Field<ToolStripMenuItem>(App.HKForm, menuItem).PerformClick();
-      return App.PoppedRowForms.Skip(open).Cast<RowPopupForm>().ToList();
     }
   }
 }

@@ -22,13 +22,6 @@ namespace SOLLELIX.Tests
     private static string Angles(FillPatternElement fill) =>
       string.Join(",", fill.GetFillPattern().GetFillGrids().Select(g => Math.Round(g.Angle * 180 / Math.PI, 6)));
 
-    private static void Select(Revit revit, params string[] names)
-    {
-      App.HKForm.dgvAllPat.ClearSelection();
-      foreach (string name in names) revit.Row(name).Selected = true;
-      Revit.Call(App.HKForm, "SetOptions");
-    }
-
     // Mono shows message boxes and file dialogs as forms of its own internal types.
     private static Timer OnShown(string typeName, Action<Form> act)
     {
@@ -166,7 +159,7 @@ namespace SOLLELIX.Tests
           ";%UNITS=MM|0,0,0,0,304.8|90,0,0,203.2,406.4,203.2,-203.2", "*Tile12,|90,0,0,8,16,8,-8", "*Block8x16,|203.2,406.4,203.2,-203.2" };
         for (int k = 1; k <= 4; k++) // each request refills the grid
         {
-          Select(revit, "Tile 12\"", "Block 8x16");
+          revit.Select("Tile 12\"", "Block 8x16");
           string file = Path.GetTempPath() + Guid.NewGuid() + ".pat";
           FileDialog(file, k);
           Click(App.HKForm, "exportToFileToolStripMenuItem");
@@ -195,14 +188,14 @@ namespace SOLLELIX.Tests
         }
         VelvaNexForm form = revit.FillManager();
         Clipboard.SetText("before");
-        Select(revit, "Mark21");
+        revit.Select("Mark21");
         App.isTrial = true;
         Click(form, "copyToClipboardToolStripMenuItem");
         revit.Run();
         App.isTrial = false;
         Assert.Equal("Fill Export disabled: VelvaNex Trial Version disables Export", revit.Dialogs.Single());
         Assert.Equal("before", Clipboard.GetText());
-        Select(revit, "Mark21", "Mark22");
+        revit.Select("Mark21", "Mark22");
         Click(form, "copyToClipboardToolStripMenuItem");
         revit.Run();
         Assert.Equal("Watermarked fill?: Watermarked fills cannot be exported", revit.Dialogs.Last());
@@ -219,7 +212,7 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         VelvaNexForm form = revit.FillManager();
-        Select(revit, "Crosshatch", "Diagonal down", "Diagonal up", "Tile 12\"");
+        revit.Select("Crosshatch", "Diagonal down", "Diagonal up", "Tile 12\"");
         Click(form, "DeleteMenuItem");
         revit.Run();
         Assert.Null(revit.Fill("Crosshatch"));
@@ -227,7 +220,7 @@ namespace SOLLELIX.Tests
         Assert.Equal("Fill pattern in use: \"Diagonal down\" is in use by:-" + Environment.NewLine + "  f: Diagonal Down", revit.Dialogs.Single());
         // Solid fill (no grids) cannot be selected; the context menu adds the right-clicked row.
         form.dgvAllPat.CurrentCell = revit.Row("<Solid fill>").Cells["PatName"];
-        Select(revit, "Diagonal down");
+        revit.Select("Diagonal down");
         Click(form, "popDelete");
         revit.Run();
         Assert.Equal("Solid fill: Solid fill pattern cannot be deleted.", revit.Dialogs.Last());

@@ -156,11 +156,8 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        VelvaNexForm form = revit.FillManager();
-        foreach (string name in new[] { "Diagonal up", "Crosshatch", "Tile 12\"" }) revit.Row(name).Selected = true;
-        Revit.Call(form, "SetOptions");
-        Revit.Field<ToolStripMenuItem>(form, "EditMenuItem").PerformClick();
-        var popups = App.PoppedRowForms.ToList();
+        revit.FillManager();
+        var popups = revit.Popup("EditMenuItem", "Diagonal up", "Crosshatch", "Tile 12\"");
         Assert.Equal(3, popups.Count);
         Document second = RevitHost.Host.NewDocument(revit.Host.Application, "Project2");
         second.PathName = "C:\\Projects\\Project2.rvt";
@@ -174,12 +171,10 @@ namespace SOLLELIX.Tests
     {
       using (var revit = new Revit())
       {
-        VelvaNexForm form = revit.FillManager();
-        foreach (string name in new[] { "Block 8x16", "Crosshatch" }) revit.Row(name).Selected = true;
-        Revit.Call(form, "SetOptions");
-        Revit.Field<ToolStripMenuItem>(form, "EditMenuItem").PerformClick();
+        revit.FillManager();
+        var popups = revit.Popup("EditMenuItem", "Block 8x16", "Crosshatch");
         Application.DoEvents();
-        Form first = App.PoppedRowForms[0], second = App.PoppedRowForms[1];
+        Form first = popups[0], second = popups[1];
         Assert.True(second.Visible);
         Assert.Equal(new System.Drawing.Point(first.Left + 30, first.Top + 30), second.Location);
       }

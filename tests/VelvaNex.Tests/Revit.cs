@@ -110,6 +110,23 @@ namespace SOLLELIX.Tests
       Run();
     }
 
+    /// <summary>Selects just these rows, then updates the menus as the form's timer does.</summary>
+    public void Select(params string[] names)
+    {
+      App.HKForm.dgvAllPat.ClearSelection();
+      foreach (string name in names) Row(name).Selected = true;
+      Call(App.HKForm, "SetOptions");
+    }
+
+    /// <summary>Selects the rows and clicks the menu item; gives back the popups it opened.</summary>
+    public List<RowPopupForm> Popup(string menuItem, params string[] names)
+    {
+      int open = App.PoppedRowForms.Count;
+      Select(names);
+      Field<ToolStripMenuItem>(App.HKForm, menuItem).PerformClick();
+      return App.PoppedRowForms.Skip(open).Cast<RowPopupForm>().ToList();
+    }
+
     public DataGridViewRow Row(string name)
     {
       return App.HKForm.dgvAllPat.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["PatName"].Value == name);
