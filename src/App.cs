@@ -825,7 +825,7 @@ public class App : IExternalApplication
         Ld += "\nHigher settings enhance fidelity with increased fill weight.";
         Ld += "\nLower  settings degrade fidelity with lowered fill weight.";
         TBD161.LongDescription = Ld;
-        TBD161.ToolTipImage=GetImage("");
+        TBD161.ToolTipImage=null;
 		stkCurveQualE = rbpExpanded.AddStackedItems(D071, TBD161, D072);
 		
         TextBox TB161 = (TextBox)stkCurveQualE[1];

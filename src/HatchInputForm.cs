@@ -127,9 +127,9 @@ namespace SOLLELIX
         //=============================================================================
         private void LoadPatternsFromVelvaNex()
         {
-            // The file is read only if it is fresh and parses without a cancel marker. Otherwise
-            // the form just closes.
-            if (GetPatternFileSavedByVelvaNex() && ReadPatterns(App.InFile))
+            // The file is read only if it is fresh and parses without a cancel marker, and is
+            // loaded only if it gave a pattern. Otherwise the form just closes.
+            if (GetPatternFileSavedByVelvaNex() && ReadPatterns(App.InFile) && InputPatterns.Count > 0)
             {
                 // Regardless marks every row for loading without prompting. In LoadFills that
                 // action creates no project elements and shows no summary.
@@ -400,6 +400,10 @@ namespace SOLLELIX
                 TaskDialog.Show("Cannot shell" + exepath, "Error: " + ex.Message + ":" + PSIO.Arguments);
                 Close();
                 return false;
+            }
+            finally
+            {
+                P.Dispose();
             }
         }
         //=============================================================================
@@ -902,6 +906,7 @@ namespace SOLLELIX
             catch (Exception ex)
             {
                 TaskDialog.Show("Cannot read file", "Error: " + ex.Message);
+                retcode = false;
                 Close();
             }
            
@@ -975,11 +980,11 @@ namespace SOLLELIX
             int nDups = 0;// check for duplicates
             int ngrids = 0;
 
-            // Row i of the grid and row i of the table are read together, so the two must stay in
-            // the same order.
+            // Each grid row is read with the table row it shows, whatever order the grid is
+            // sorted in.
             for (int i = 0; i < dgvInputPats.Rows.Count; i++)  // count load candidates
             {
-                row = dtbInputPats.Rows[i];
+                row = ((DataRowView)dgvInputPats.Rows[i].DataBoundItem).Row;
 
                 if (ImportableRow(action, dgvInputPats.Rows[i].Selected, (bool)row["PatUsed"], (bool)row["PatDuplicate"]))
                 {

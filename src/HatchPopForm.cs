@@ -45,9 +45,13 @@ namespace SOLLELIX {
                     bm = new Bitmap(pbxHatchPop.Width, pbxHatchPop.Height);
                     // The bitmap made above only supplies the size; Swatch returns the image that
                     // is shown, and fills s with the pattern description used as the title.
+                    Bitmap sized = bm;
                     bm = RequestHandler.Swatch(FP, bm.Width, bm.Height, zoom, App.MaxSwatchGrids, true, App.isMetric, popColor, ref s, false);
+                    sized.Dispose();
                     this.Text = s;
+                    Image old = pbxHatchPop.Image;
                     pbxHatchPop.Image = bm;
+                    if (old != null) old.Dispose();
                 } catch {
                 }
             }

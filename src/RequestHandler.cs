@@ -108,12 +108,11 @@ namespace SOLLELIX
     }
 
     /// <summary>
-    /// Truncates toward zero, so for values below 1 it gives one more than the floor: Log10(0.5) =
-    /// -0.3 becomes 0, not -1.
+    /// Rounds down, so for values below 1 it gives a negative power: Log10(0.5) = -0.3 becomes -1.
     /// </summary>
     internal static int IExp(double v)
     {
-      return (int)Math.Log10(v);
+      return (int)Math.Floor(Math.Log10(v));
     }
 
     internal static int INInt(double v)
@@ -364,6 +363,7 @@ namespace SOLLELIX
       Font ft = new Font("Arial", 10);
       SolidBrush b = new SolidBrush(foreColor);
       gr.DrawString("(" + FP.GridCount + ")", ft, b, 20, 30);
+      gr.Dispose(); ft.Dispose(); b.Dispose();
       return bmp;
     }
 
@@ -403,6 +403,7 @@ namespace SOLLELIX
         if (maxDrawn < 0)
         {
           g.Clear(backColor);
+          g.Dispose();
           return bmp;
         }
         if (imax == 0)
@@ -411,6 +412,7 @@ namespace SOLLELIX
           Font ft1 = new Font("Arial", 10);
           SolidBrush b1 = new SolidBrush(Color.Yellow);
           g.DrawString("SOLID", ft1, b1, 20, 30);
+          g.Dispose();
           return bmp;
         }
         // Patterns with more grids than maxDrawn are shown as a placeholder rather than drawn,
@@ -421,6 +423,7 @@ namespace SOLLELIX
           Font ft2 = new Font("Arial", 10);
           SolidBrush b2 = new SolidBrush(Color.Black);
           g.DrawString(">" + maxDrawn.ToString() + Environment.NewLine + "grids", ft2, b2, 30, 20);
+          g.Dispose();
           return bmp;
         }
         g.Clear(backColor);
@@ -558,7 +561,7 @@ namespace SOLLELIX
                   myPen.Color = Color.Red;
               }
               else
-                dotCol = Color.Yellow;
+                myPen.Color = Color.Yellow;
               myPen.Width = 3;
               if (DR.L < 0)
               { // dot
@@ -653,7 +656,7 @@ namespace SOLLELIX
 
     /// <summary>
     /// Clips the line through P and Q, taken as infinite, to the static xMin..yMax rectangle. p0
-    /// and p1 are parameters along P-&gt;Q, where 0 is P and 1 is Q. Returns true only when exactly
+    /// and p1 are parameters along P-&gt;Q, where 0 is P and 1 is Q. Returns true only when at least
     /// two edge crossings are found.
     /// </summary>
     internal static bool ClipLine(PointD P, PointD Q, out PointD PC, out PointD QC, out double p0, out double p1)
@@ -664,7 +667,7 @@ namespace SOLLELIX
       double t;
       double param;
       bool inBounds = false;
-      double[] P_List = new double[2];
+      double[] P_List = new double[4];
       int addInt = 0;
       double Pi = 0;
       double Pj = 0;
@@ -705,12 +708,12 @@ namespace SOLLELIX
           P_List[addInt++] = Pk;
       }
 
-      // A line that passes exactly through a corner can hit two edges at the same point and fill
-      // P_List with three entries; the array only holds two, so that case throws.
-      if (addInt == 2)
+      // A line that passes exactly through a corner hits two edges at the same point, so up to
+      // four crossings are kept and the outermost two are taken.
+      if (addInt >= 2)
       {
-        p0 = FMin(P_List[0], P_List[1]);
-        p1 = FMax(P_List[0], P_List[1]);
+        p0 = P_List.Take(addInt).Min();
+        p1 = P_List.Take(addInt).Max();
         PC.X = P.X + p0 * uDiff;
         PC.Y = P.Y + p0 * vDiff;
         QC.X = P.X + p1 * uDiff;
@@ -828,6 +831,7 @@ namespace SOLLELIX
     {
       Form topForm = new Form { TopMost = true };
       var myResult = MessageBox.Show(topForm, s, c);
+      topForm.Dispose();
     }
 
     /// <summary>
@@ -1312,6 +1316,7 @@ namespace SOLLELIX
     internal static IList<XYZ> ScaleTessellate(Curve curv)
     {
       IList<XYZ> tess1 = curv.Tessellate();
+      IList<XYZ> tessKept = tess1;
       double xT = 1;     // Do we need to apply scaling?
       double xL = App.CurveQuality;  // Low quality scale factor
       double xH;            // High quality scale factor
@@ -1326,12 +1331,15 @@ namespace SOLLELIX
           tess1[i] = tess1[i].Divide(xH);
         // 1/12 ft is one inch, so the limit is 1/32 inch in Revit's internal feet.
         if (MinStroke(tess1) >= (1.0 / 12.0) / 32.0)  // no stroke shorter than 1/32 inch
+        {
           xT = xH;
+          tessKept = tess1;
+        }
         else
           xL = xH;
         xH = (xL + xT) / 2;
       }
-      return tess1;
+      return tessKept;
     }
 
     internal static void CreateTemplateLine(StringBuilder OL, CurveElement elem)
@@ -1581,6 +1589,7 @@ namespace SOLLELIX
       {
         arrangeCount = -1;
         TaskDialog.Show("One arranging line selected", "To arrange, select two differently oriented arranging lines" + Environment.NewLine + "or deselect all arranging lines to obtain a default tiling.");
+        return arrangeCount;
       }
       else if (arrangeCount > 1)
       {
@@ -2108,7 +2117,8 @@ namespace SOLLELIX
       saveFileDialog.Filter = "Revit Fill patterns [inch]|*.pat|Revit Fill patterns [mm]|*.pat|AutoCAD patterns [inch]|*.pat|AutoCAD patterns [mm]|*.pat";
       saveFileDialog.Title = "Save selected fill patterns to external text file";
       saveFileDialog.FilterIndex = App.PatSaveFilterIndex;
-      saveFileDialog.FileName = App.HKForm.dgvAllPat.SelectedRows[0].Cells["PatName"].Value.ToString();
+      if (App.HKForm.dgvAllPat.SelectedRows.Count > 0)
+        saveFileDialog.FileName = App.HKForm.dgvAllPat.SelectedRows[0].Cells["PatName"].Value.ToString();
       int k = App.HKForm.dgvAllPat.SelectedRows.Count;
       if (k > 1) 
         saveFileDialog.FileName = saveFileDialog.FileName + "(+" + (k - 1) + ")";
@@ -2512,15 +2522,17 @@ namespace SOLLELIX
     {
       if (App.HKForm.dgvAllPat.SelectedRows.Count > 0)
       {
-        Transaction transaction = new Transaction(App.DBDoc, "Delete selected fills");
-        transaction.Start();
-        foreach (DataGridViewRow row in App.HKForm.dgvAllPat.SelectedRows)
+        using (Transaction transaction = new Transaction(App.DBDoc, "Delete selected fills"))
         {
-          string name = row.Cells["PatName"].Value.ToString();
-          string type = row.Cells["PatType"].Value.ToString();
-          DeleteOnePattern(name, App.FTOstring2Target(type), true);
+          transaction.Start();
+          foreach (DataGridViewRow row in App.HKForm.dgvAllPat.SelectedRows)
+          {
+            string name = row.Cells["PatName"].Value.ToString();
+            string type = row.Cells["PatType"].Value.ToString();
+            DeleteOnePattern(name, App.FTOstring2Target(type), true);
+          }
+          transaction.Commit();
         }
-        transaction.Commit();
       }
       return;
     }
@@ -2528,15 +2540,17 @@ namespace SOLLELIX
     {
       if (App.SelectedPatterns.Count > 0)
       {
-        Transaction transaction = new Transaction(App.DBDoc, "Delete selected fills");
-        transaction.Start();
-        foreach (FillPattern FP in App.SelectedPatterns)
+        using (Transaction transaction = new Transaction(App.DBDoc, "Delete selected fills"))
         {
-          string name = FP.Name;
-          FillPatternTarget type = FP.Target;
-          DeleteOnePattern(name, type, true);
+          transaction.Start();
+          foreach (FillPattern FP in App.SelectedPatterns)
+          {
+            string name = FP.Name;
+            FillPatternTarget type = FP.Target;
+            DeleteOnePattern(name, type, true);
+          }
+          transaction.Commit();
         }
-        transaction.Commit();
       }
       return;
     }
@@ -2565,14 +2579,16 @@ namespace SOLLELIX
       {
         if (App.myTaskDialogShow("Purge", confirm, TaskDialogCommonButtons.Cancel | TaskDialogCommonButtons.Ok) == TaskDialogResult.Ok)
         {
-          Transaction transaction = new Transaction(App.DBDoc, "Purge unused fills");
-          transaction.Start();
-          for (int iPattern = 0; iPattern < PatternsFiltered.Count; iPattern++)
+          using (Transaction transaction = new Transaction(App.DBDoc, "Purge unused fills"))
           {
-            FillPattern FP = PatternsFiltered[iPattern].GetFillPattern();
-            if (!FP.IsSolidFill) DeleteOnePattern(FP.Name, FP.Target, false);
+            transaction.Start();
+            for (int iPattern = 0; iPattern < PatternsFiltered.Count; iPattern++)
+            {
+              FillPattern FP = PatternsFiltered[iPattern].GetFillPattern();
+              if (!FP.IsSolidFill) DeleteOnePattern(FP.Name, FP.Target, false);
+            }
+            transaction.Commit();
           }
-          transaction.Commit();
         }
       }
       else

@@ -159,6 +159,7 @@ namespace SOLLELIX
 			if (pbxRowPopup != null)
 			{
 				Bitmap Btm = new Bitmap(pbxRowPopup.Width, pbxRowPopup.Height);
+				Bitmap Sized = Btm;  // only gives the size; disposed below
 				string s = "";
 				if (FPout != null)
 				{
@@ -178,8 +179,11 @@ namespace SOLLELIX
 						else
 							Btm = RequestHandler.Swatch(FPout, Btm.Width, Btm.Height, zoom, -1, !this.rdbOff.Checked, bIsMetric, Color.LightGray, ref s, false);
 					}
+					Image Old = pbxRowPopup.Image;
 					pbxRowPopup.Image = Btm;
+					if (Old != null) Old.Dispose();
 				}
+				Sized.Dispose();
 				this.Text = s;
 			}
 		}
@@ -842,11 +846,11 @@ namespace SOLLELIX
 			// in, drafting patterns 3 mm or 0.125 in.
 			if (FPout.Target == FillPatternTarget.Model)
 			{
-				dSpacing = (rdbMm.Checked) ? 250d : 8d;
+				dSpacing = (bIsMetric) ? 250d : 8d;
 			}
 			else
 			{
-				dSpacing = (rdbMm.Checked) ? 3d : 0.125;
+				dSpacing = (bIsMetric) ? 3d : 0.125;
 			}
 			return dSpacing;
 		}
@@ -878,6 +882,7 @@ namespace SOLLELIX
 			lblAddLine.BackColor = Color.FromName("Gold");
 			AddSimpleRow(0);
 			PutSimple();
+			lblDelLine.Visible = dtBasic.Rows.Count > 1;
 		}
 
 		private void lblDelLine_Click(object sender, EventArgs e)

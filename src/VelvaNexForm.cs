@@ -278,10 +278,11 @@ namespace SOLLELIX
       int qGridMax;
       bool OK;
       // Text that does not parse as an integer is flagged in coral and keeps focus.
-      // App.MaxSwatchGrids stays unchanged.
+      // App.MaxSwatchGrids stays unchanged. A valid integer clears the flag.
       OK = int.TryParse(txtMaxSwatch.Text, out qGridMax);
       if (OK)
       {
+        this.txtMaxSwatch.BackColor = SystemColors.Window;
         App.MaxSwatchGrids = qGridMax;
         HatchSettings.PutKey("MaxSwatchGrids", App.MaxSwatchGrids.ToString());
         this.MakeRequest(RequestId.fillOutForm);
@@ -313,7 +314,6 @@ namespace SOLLELIX
       }
       Color cmbEnable = Color.FromName("Gold");
       Color cmbDisable = Color.FromName("DimGray");
-      cmbMask.DropDownWidth = SetCmbMaskDropDownWidth(cmbMask);
       HatchSettings.GetSettings();
       ttpHKForm.Active = App.qShowToolTips;
       txtMaxSwatch.Text = App.MaxSwatchGrids.ToString();
@@ -325,6 +325,7 @@ namespace SOLLELIX
           this.cmbMask.Items.Add(m);
         }
       }
+      cmbMask.DropDownWidth = SetCmbMaskDropDownWidth(cmbMask);
       cmbMask.Text = App.fillNameMask;
       App.FPnew = new FillPattern();
       App.FPold = new FillPattern();
@@ -471,6 +472,7 @@ namespace SOLLELIX
           string sUsed = "";
           Bitmap sBitmap = RequestHandler.Swatch(FP, 100, 75, 1, App.MaxSwatchGrids, false, App.isMetric, Color.White, ref sUsed, false);
           App.HKForm.imgSwatch.Images[j - 1] = sBitmap;
+          sBitmap.Dispose();  // the image list keeps its own copy
           dgvAllPat.Rows[i].Cells["PatOrder"].Value = -j;
         }
 

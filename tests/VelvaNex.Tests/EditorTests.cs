@@ -91,6 +91,14 @@ namespace SOLLELIX.Tests
           AddLine(revit.Doc, arrangement, 2, 1, 2, 1.5),
           AddLine(revit.Doc, dashed, 2.1, 1.2, 2.4, 1.2)
         };
+        // One arrangement line is refused before any line is written, also on a session's first
+        // template, when there are no arrangement vectors yet.
+        RequestHandler.RVec = RequestHandler.BVec = null;
+        Selection.Picker = (doc, type, prompt) => picked.Skip(1).Select(l => new Reference(l)).ToList();
+        Assert.Equal(Result.Succeeded, revit.Host.RunCommand("SOLLELIX.CmdGoTemplate", out message));
+        revit.Run();
+        Assert.StartsWith("One arranging line selected: ", revit.Dialogs.Last());
+        Assert.Empty(App.PoppedRowForms);
         Selection.Picker = (doc, type, prompt) => picked.Select(l => new Reference(l)).ToList();
         Assert.Equal(Result.Succeeded, revit.Host.RunCommand("SOLLELIX.CmdGoTemplate", out message));
         revit.Run();

@@ -179,6 +179,21 @@ namespace SOLLELIX.Tests
         Assert.Equal(0.125 * Inch, grids[0].Offset, 9);
         Assert.Equal(0, grids[1].Angle, 9);
         Assert.Equal(3 / 304.8, grids[1].Offset, 9);
+        // In a metric session with the units left off, a new line is 3 mm apart; a line added
+        // after deleting down to one can be deleted again.
+        string message;
+        revit.Host.RunCommand("SOLLELIX.CmdSetMetric", out message);
+        popup = revit.Popup("EditMenuItem", "Diagonal up").Single();
+        Revit.Field<TabControl>(popup, "tabStyle").SelectedTab = Revit.Field<TabPage>(popup, "tpgEdit");
+        Application.DoEvents();
+        var delete = Revit.Field<Label>(popup, "lblDelLine");
+        Revit.Call(popup, "lblDelLine_Click", null, EventArgs.Empty);
+        Assert.False(delete.Visible);
+        Revit.Call(popup, "lblAddLine_Click", null, EventArgs.Empty);
+        Assert.True(delete.Visible);
+        popup.tsbOk.PerformClick();
+        revit.Run();
+        Assert.Equal(3 / 304.8, revit.Fill("Diagonal up").GetFillPattern().GetFillGrid(1).Offset, 9);
       }
     }
 

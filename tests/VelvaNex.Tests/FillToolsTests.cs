@@ -119,6 +119,18 @@ namespace SOLLELIX.Tests
         FillPattern stripes = revit.Fill("Stripes", FillPatternTarget.Model).GetFillPattern();
         Assert.Equal(100 / 304.8, stripes.GetFillGrid(0).Offset, 9);
         Assert.Equal(new[] { 25 / 304.8, 25 / 304.8 }, stripes.GetFillGrid(1).GetSegments());
+        // Sorted by name, the selected row is the fill that is imported.
+        Clipboard.SetText(Pats);
+        Revit.WhenShown<HatchInputForm>(f =>
+        {
+          var grid = Revit.Field<DataGridView>(f, "dgvInputPats");
+          grid.Sort(grid.Columns["PatName"], System.ComponentModel.ListSortDirection.Ascending);
+          grid.Rows[0].Selected = true;
+          Click(f, "btnImportSelected");
+        });
+        Click(App.HKForm, "importClipboardToolStripMenuItem");
+        revit.Run();
+        Assert.Equal("Import selected: Replaced Model fill Bricks", revit.Dialogs.Last());
       }
     }
 
