@@ -49,12 +49,15 @@ namespace SOLLELIX.Tests
       });
     }
 
-    private static void Import(Revit revit, string style, params int[] rows)
+    // The rows are selected after the grid is sorted by the sortedBy column, if one is given.
+    private static void Import(Revit revit, string style, string sortedBy, params int[] rows)
     {
       Clipboard.SetText(Pats);
       Revit.WhenShown<HatchInputForm>(f =>
       {
-        foreach (int i in rows) Revit.Field<DataGridView>(f, "dgvInputPats").Rows[i].Selected = true;
+        var grid = Revit.Field<DataGridView>(f, "dgvInputPats");
+        if (sortedBy != null) grid.Sort(grid.Columns[sortedBy], System.ComponentModel.ListSortDirection.Ascending);
+        foreach (int i in rows) grid.Rows[i].Selected = true;
         Click(f, style);
       });
       Click(App.HKForm, "importClipboardToolStripMenuItem");
@@ -106,30 +109,21 @@ namespace SOLLELIX.Tests
       using (var revit = new Revit())
       {
         revit.FillManager();
-        Import(revit, "btnImportSelected", 4);
+        Import(revit, "btnImportSelected", null, 4);
         Assert.Equal("Import selected: Added Drafting fill Hatch", revit.Dialogs.Last());
         Assert.Equal(0.5 * Inch, revit.Fill("Hatch").GetFillPattern().GetFillGrid(0).Offset, 9);
-        Import(revit, "btnImportMatchedUsed");
+        Import(revit, "btnImportMatchedUsed", null);
         Assert.Equal("Import matched used: Replaced Drafting fill Diagonal down", revit.Dialogs.Last());
-        Import(revit, "btnImportMatched");
+        Import(revit, "btnImportMatched", null);
         Assert.Equal("Import matched: Replaced Drafting fill Diagonal up,Replaced Drafting fill Diagonal down,Replaced Drafting fill Hatch", revit.Dialogs.Last());
         Assert.Equal("45", Angles(revit.Fill("Diagonal up")));
-        Import(revit, "btnImportUnmatched");
+        Import(revit, "btnImportUnmatched", null);
         Assert.Equal("Import unmatched: Added Model fill Stripes,Added Model fill Bricks", revit.Dialogs.Last());
         FillPattern stripes = revit.Fill("Stripes", FillPatternTarget.Model).GetFillPattern();
         Assert.Equal(100 / 304.8, stripes.GetFillGrid(0).Offset, 9);
         Assert.Equal(new[] { 25 / 304.8, 25 / 304.8 }, stripes.GetFillGrid(1).GetSegments());
         // Sorted by name, the selected row is the fill that is imported.
-        Clipboard.SetText(Pats);
-        Revit.WhenShown<HatchInputForm>(f =>
-        {
-          var grid = Revit.Field<DataGridView>(f, "dgvInputPats");
-          grid.Sort(grid.Columns["PatName"], System.ComponentModel.ListSortDirection.Ascending);
-          grid.Rows[0].Selected = true;
-          Click(f, "btnImportSelected");
-        });
-        Click(App.HKForm, "importClipboardToolStripMenuItem");
-        revit.Run();
+        Import(revit, "btnImportSelected", "PatName", 0);
         Assert.Equal("Import selected: Replaced Model fill Bricks", revit.Dialogs.Last());
       }
     }
