@@ -56,8 +56,8 @@ namespace SOLLELIX
         private ToolStripStatusLabel tslDisabled;
         private ToolStripStatusLabel tslUsed;
         private ToolStripDropDownButton tsbSelected;
-        private ToolStripMenuItem deslectAllToolStripMenuItem;
-        private ToolStripMenuItem selectAllToolStripMenuItem1;
+        private ToolStripMenuItem selectAllToolStripMenuItem;
+        private ToolStripMenuItem selectNoneToolStripMenuItem;
         private ToolStripDropDownButton tsbCancel;
         private ToolStripMenuItem invertToolStripMenuItem;
         private ToolStripStatusLabel tslTotal;
@@ -176,7 +176,7 @@ namespace SOLLELIX
             DirectoryInfo dirRoam = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
             DirectoryInfo dirThis = dirRoam.CreateSubdirectory(@"Belmevex\VelvaNexTrial");
 
-            //delete any files in this directory since clipboard is corrupt, with names matching temps we use
+            //delete every file left in this directory by an earlier run
             foreach (FileInfo file in dirThis.GetFiles())
             {
                 file.Delete();
@@ -696,13 +696,11 @@ namespace SOLLELIX
         }
         //=============================================================================
         /// <summary>
-        /// Read the pattern file (pass null or empty string to force reading from the clipboard instead)
+        /// Read the pattern file (pass an empty string to read from the clipboard instead)
         /// Add patterns to list as an early pass and then clone the list 
         /// of patterns into the (user visible) data grid "input pattern" list.
-        /// Assign swatch images and
-        ///  provide low res 32x32 pixel color swatch images for the
-        /// 'Input Patterns' grid generate 100x75 pixel color images of the patterns
-        /// for the 'Your Patterns' grid kept in a 1000x1000 grid
+        /// Assign swatch images: a 100x75 pixel color image of each pattern
+        /// for the 'Input Patterns' grid
         /// </summary>
         private bool ReadPatterns(string sFile)
         {
@@ -1165,8 +1163,7 @@ namespace SOLLELIX
         {
             for (int i = 0; i < dgvInputPats.RowCount; i++)
             {
-                bool B = !dgvInputPats.Rows[i].Selected;
-                dgvInputPats.Rows[i].Selected = B;
+                dgvInputPats.Rows[i].Selected = !dgvInputPats.Rows[i].Selected;
             }
             dgvInputPats.EndEdit();
             ShowPatternList();
@@ -1182,9 +1179,9 @@ namespace SOLLELIX
         {
             // The value 12.0 works as inches per foot. Results are in feet: model 0.5/12 ≈ 0.04167
             // and drafting 0.002/12 ≈ 0.000167.
-            double PixelsPerInch = Convert.ToDouble("12.0");
+            double InchesPerFoot = Convert.ToDouble("12.0");
 
-            return ((FT == FillPatternTarget.Model) ? Convert.ToDouble("0.5") / PixelsPerInch : Convert.ToDouble("0.002") / PixelsPerInch);
+            return ((FT == FillPatternTarget.Model) ? Convert.ToDouble("0.5") / InchesPerFoot : Convert.ToDouble("0.002") / InchesPerFoot);
         }
         //=============================================================================
         /// <summary>
@@ -1195,10 +1192,10 @@ namespace SOLLELIX
         /// 
         internal static double GetMaxAllowed(FillPatternTarget FT)
         {
-            double PixelsPerInch = Convert.ToDouble("12.0");
+            double InchesPerFoot = Convert.ToDouble("12.0");
 
             // The maximums are model 848.5/12 ≈ 70.71 ft and drafting 84.85/12 ≈ 7.071 ft.
-            return ((FT == FillPatternTarget.Model) ? Convert.ToDouble("848.5") / PixelsPerInch : Convert.ToDouble("84.85") / PixelsPerInch);
+            return ((FT == FillPatternTarget.Model) ? Convert.ToDouble("848.5") / InchesPerFoot : Convert.ToDouble("84.85") / InchesPerFoot);
         }
         //=============================================================================
         /// <summary>
@@ -1210,7 +1207,7 @@ namespace SOLLELIX
         private void dgvInputPats_DoubleClick(object sender, EventArgs e)
         {
             DataGridViewCell currentcell = dgvInputPats.CurrentCell;
-            if (currentcell.OwningColumn.Name.ToString() == "PatSwatch")
+            if (currentcell.OwningColumn.Name == "PatSwatch")
             {
                 int porder = (int)(currentcell.OwningRow.Cells["PatOrder"].Value);
                 // PatOrder is checked against the row count before it indexes InputPatterns.
@@ -1238,23 +1235,20 @@ namespace SOLLELIX
             {
 
                 if (e.Value != null
-                    && dgvInputPats.Columns[e.ColumnIndex].Name.ToString() == "PatSwatch"
+                    && dgvInputPats.Columns[e.ColumnIndex].Name == "PatSwatch"
                     && e.RowIndex > -1)
                 {
                     // at this point we can test the row data to know its type etc
 
                     // and supress any fgraphics nolonger appropriate
                     e.PaintBackground(e.ClipBounds, false);
-                    Point centerPoint;
                     int porder;
-                    int rowindex = e.RowIndex;
-                    porder = (int)(dgvInputPats.Rows[rowindex].Cells["PatOrder"].Value);
+                    porder = (int)(dgvInputPats.Rows[e.RowIndex].Cells["PatOrder"].Value);
                     if (porder > -1 && porder < dgvInputPats.RowCount)
                     {
-                        centerPoint = e.CellBounds.Location;
                         // The image index is PatOrder, not the row index, so the swatch stays with
                         // its pattern when rows change position.
-                        imgPatInputs.Draw(e.Graphics, centerPoint, porder);
+                        imgPatInputs.Draw(e.Graphics, e.CellBounds.Location, porder);
                         // Handled stops the default text, which holds the order number, from being
                         // drawn over the swatch.
                         e.Handled = true;
@@ -1320,7 +1314,7 @@ namespace SOLLELIX
         /// 
         private void dgvInputPats_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            string sColumn = dgvInputPats.Columns[e.ColumnIndex].Name.ToString();
+            string sColumn = dgvInputPats.Columns[e.ColumnIndex].Name;
             string s = e.FormattedValue.ToString().Trim();
             if (sColumn == "PatScale")
             {
@@ -1373,7 +1367,7 @@ namespace SOLLELIX
         private void dgvInputPats_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // rename duplicate check
-            if (dgvInputPats.Columns[e.ColumnIndex].Name.ToString() == "PatName")
+            if (dgvInputPats.Columns[e.ColumnIndex].Name == "PatName")
             {
                 // EditedFormattedValue is read from the current cell, so this check follows the
                 // cell being edited.
@@ -1575,8 +1569,8 @@ namespace SOLLELIX
             this.tslTotal = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslDisabled = new System.Windows.Forms.ToolStripStatusLabel();
             this.tsbSelected = new System.Windows.Forms.ToolStripDropDownButton();
-            this.deslectAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.selectAllToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.selectAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.selectNoneToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.invertToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.tslProject = new System.Windows.Forms.ToolStripStatusLabel();
             this.tslUsed = new System.Windows.Forms.ToolStripStatusLabel();
@@ -1892,8 +1886,8 @@ namespace SOLLELIX
             this.tsbSelected.BackColor = System.Drawing.SystemColors.Highlight;
             this.tsbSelected.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsbSelected.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.deslectAllToolStripMenuItem,
-            this.selectAllToolStripMenuItem1,
+            this.selectAllToolStripMenuItem,
+            this.selectNoneToolStripMenuItem,
             this.invertToolStripMenuItem});
             this.tsbSelected.ForeColor = System.Drawing.SystemColors.Control;
             this.tsbSelected.Image = ((System.Drawing.Image)(resources.GetObject("tsbSelected.Image")));
@@ -1905,19 +1899,19 @@ namespace SOLLELIX
             this.tsbSelected.Text = "Select";
             this.tsbSelected.ToolTipText = "Selected fill count menu";
             // 
-            // deslectAllToolStripMenuItem
+            // selectAllToolStripMenuItem
             // 
-            this.deslectAllToolStripMenuItem.Name = "deslectAllToolStripMenuItem";
-            this.deslectAllToolStripMenuItem.Size = new System.Drawing.Size(104, 22);
-            this.deslectAllToolStripMenuItem.Text = "All";
-            this.deslectAllToolStripMenuItem.Click += new System.EventHandler(this.btnAll_Click);
+            this.selectAllToolStripMenuItem.Name = "selectAllToolStripMenuItem";
+            this.selectAllToolStripMenuItem.Size = new System.Drawing.Size(104, 22);
+            this.selectAllToolStripMenuItem.Text = "All";
+            this.selectAllToolStripMenuItem.Click += new System.EventHandler(this.btnAll_Click);
             // 
-            // selectAllToolStripMenuItem1
+            // selectNoneToolStripMenuItem
             // 
-            this.selectAllToolStripMenuItem1.Name = "selectAllToolStripMenuItem1";
-            this.selectAllToolStripMenuItem1.Size = new System.Drawing.Size(104, 22);
-            this.selectAllToolStripMenuItem1.Text = "None";
-            this.selectAllToolStripMenuItem1.Click += new System.EventHandler(this.btnNone_Click);
+            this.selectNoneToolStripMenuItem.Name = "selectNoneToolStripMenuItem";
+            this.selectNoneToolStripMenuItem.Size = new System.Drawing.Size(104, 22);
+            this.selectNoneToolStripMenuItem.Text = "None";
+            this.selectNoneToolStripMenuItem.Click += new System.EventHandler(this.btnNone_Click);
             // 
             // invertToolStripMenuItem
             // 
