@@ -197,7 +197,7 @@ namespace SOLLELIX
 
 		/// <summary>
 		/// These column names must match the grid columns' DataPropertyName and the keys that
-		/// PutSimple and AddSimpleRow read.
+		/// GetBasicTable, AddSimpleRow and PutSimple use.
 		/// </summary>
 		private DataTable BuildSimpleLineTable()
 		{
@@ -388,9 +388,9 @@ namespace SOLLELIX
 				this.dY = this.dY / XL;
 				this.FPout = TransformFP(
 					 this.FPin, //fill pattern
-					 this.txtPatName.Text.ToString(), //name
-					 App.String2Target(cmbType.Text.ToString()),   //target
-					 App.String2HostOrientation(cmbOrient.Text.ToString()),  //host orientation
+					 this.txtPatName.Text, //name
+					 App.String2Target(cmbType.Text),   //target
+					 App.String2HostOrientation(cmbOrient.Text),  //host orientation
 					 RequestHandler.FDegRad(dR),   //rotation about (0,0) base plane
 					 this.dX,    //x move after rotate
 					 this.dY,  //y move after rotate
@@ -455,7 +455,7 @@ namespace SOLLELIX
 			this.StartPosition = FormStartPosition.Manual;
 			if (App.PoppedRowForms.Count > 0)
 			{
-				Form FM = (Form)App.PoppedRowForms[App.PoppedRowForms.Count - 1];
+				Form FM = App.PoppedRowForms[App.PoppedRowForms.Count - 1];
 				this.Top = FM.Top + 30;
 				this.Left = FM.Left + 30;
 			}
@@ -563,8 +563,8 @@ namespace SOLLELIX
 					(this.ImageList.Images[thisTab.ImageIndex] != null))
 			{
 				int x = 3; //push image to right padding x pix
-				int y = 1; //y pixels below image
-				int wd = 0;
+				int gap = 1; //gap in pixels between image and text
+				int imgIndex = 0;
 				// Disabled tabs swap to the dimmed icons at ImageList positions 4 (edit) and 5
 				// (custom design). Any other disabled tab falls back to icon 0.
 				if (!thisTab.Enabled)
@@ -572,32 +572,32 @@ namespace SOLLELIX
 					//dim the ImageIndex control
 					if (thisTab == this.tpgEdit)
 					{
-						wd = 4;
+						imgIndex = 4;
 					}
 					else
 					{
 
 						if (thisTab == this.tpgDesign)
 						{
-							wd = 5;
+							imgIndex = 5;
 						}
 						else
 						{
-							wd = 0;
+							imgIndex = 0;
 						}
 					}
 				}
 				else
 				{
 					//bright
-					wd = thisTab.ImageIndex;
+					imgIndex = thisTab.ImageIndex;
 				}
-				Image thisImage = ImageList.Images[wd];
+				Image thisImage = ImageList.Images[imgIndex];
 				Rectangle imageBounds = new Rectangle(e.Bounds.X + x, e.Bounds.Y + 1, 16, 16);
 				// The text starts after the left padding, the icon width and a 1 px gap.
-				float intBuffer = x + thisImage.Width + y;
+				float intBuffer = x + thisImage.Width + gap;
 
-				// Position image in top left corner of tab.
+				// Centre the image vertically in the tab.
 				imageBounds.Y += ((e.Bounds.Height - thisImage.Height) / 2);
 
 				// Adjust text area.
@@ -610,9 +610,9 @@ namespace SOLLELIX
 			//grey text when disabled
 			if (!thisTab.Enabled)
 			{
-				using (System.Drawing.SolidBrush brushBlack = new System.Drawing.SolidBrush(System.Drawing.SystemColors.GrayText))
+				using (System.Drawing.SolidBrush brushGray = new System.Drawing.SolidBrush(System.Drawing.SystemColors.GrayText))
 				{
-					e.Graphics.DrawString(thisTab.Text, thisTab.Font, brushBlack, tabTextArea.X + 1, e.Bounds.Y + 3);
+					e.Graphics.DrawString(thisTab.Text, thisTab.Font, brushGray, tabTextArea.X + 1, e.Bounds.Y + 3);
 				}
 			}
 			else
@@ -914,7 +914,7 @@ namespace SOLLELIX
 				// Only the PEF.StartPosition setting of CenterParent below affects where the
 				// dialog opens; pt is not used.
 				pt.Y = this.Location.X + this.dgrSimple.Location.Y;
-				pbxRowPopup.Image = (Image)RequestHandler.Swatch(FPout, pbxRowPopup.Image.Width, pbxRowPopup.Image.Height, zoom, App.MaxSwatchGrids, !this.rdbOff.Checked, bIsMetric, popColor, false, RowIndex);
+				pbxRowPopup.Image = RequestHandler.Swatch(FPout, pbxRowPopup.Image.Width, pbxRowPopup.Image.Height, zoom, App.MaxSwatchGrids, !this.rdbOff.Checked, bIsMetric, popColor, false, RowIndex);
 
 				if (sHeader.Equals("Angle"))
 				{
@@ -1012,7 +1012,7 @@ namespace SOLLELIX
 
 				FieldType FT;
 				// Spacing gets its own field type, while every other column is a plain float.
-				if (((string)dgrSimple.Columns[ColumnIndex].HeaderText).Equals("Spacing"))
+				if (dgrSimple.Columns[ColumnIndex].HeaderText.Equals("Spacing"))
 				{
 					FT = FieldType.Adequate;
 				}
@@ -1205,26 +1205,26 @@ namespace SOLLELIX
 
 		private void tsb_MouseDown(object sender, MouseEventArgs e)
 		{
-			ToolStripDropDownButton lacrosse = (ToolStripDropDownButton)sender;
-			lacrosse.BackColor = Color.LightSlateGray;
+			ToolStripDropDownButton tsb = (ToolStripDropDownButton)sender;
+			tsb.BackColor = Color.LightSlateGray;
 		}
 
 		private void tsb_MouseUp(object sender, MouseEventArgs e)
 		{
-			ToolStripDropDownButton lacrosse = (ToolStripDropDownButton)sender;
-			lacrosse.BackColor = Color.LightSteelBlue;
+			ToolStripDropDownButton tsb = (ToolStripDropDownButton)sender;
+			tsb.BackColor = Color.LightSteelBlue;
 		}
 
 		private void tsb_MouseEnter(object sender, EventArgs e)
 		{
-			ToolStripDropDownButton lacrosse = (ToolStripDropDownButton)sender;
-			lacrosse.BackColor = Color.LightSteelBlue;
+			ToolStripDropDownButton tsb = (ToolStripDropDownButton)sender;
+			tsb.BackColor = Color.LightSteelBlue;
 		}
 
 		private void tsb_MouseLeave(object sender, EventArgs e)
 		{
-			ToolStripDropDownButton lacrosse = (ToolStripDropDownButton)sender;
-			lacrosse.BackColor = Color.Gold;
+			ToolStripDropDownButton tsb = (ToolStripDropDownButton)sender;
+			tsb.BackColor = Color.Gold;
 		}
 
 		private void btn_MouseDown(object sender, MouseEventArgs e)
@@ -1309,9 +1309,9 @@ namespace SOLLELIX
 		//based on value of message, return true if processed
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
-			// Key code 46 is the Delete key. It is swallowed at every key-processing stage, so the
+			// The Delete key is swallowed at every key-processing stage, so the
 			// grid and text boxes never act on it.
-			if (((int)m.WParam & 0xffff) == 46)
+			if (((int)m.WParam & 0xffff) == (int)Keys.Delete)
 			{
 				return true;
 			}
@@ -1320,7 +1320,7 @@ namespace SOLLELIX
 
 		protected override bool ProcessKeyEventArgs(ref Message m)
 		{
-			if (((int)m.WParam & 0xffff) == 46)
+			if (((int)m.WParam & 0xffff) == (int)Keys.Delete)
 			{
 				return true;
 			}
