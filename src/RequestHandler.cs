@@ -189,7 +189,7 @@ namespace SOLLELIX
         double cosA;
         double sinA;
         bool first = true;
-        string name = FP.Name.ToString();
+        string name = FP.Name;
         xMax = 0;
         xMin = 0;
         yMax = 0;
@@ -271,7 +271,7 @@ namespace SOLLELIX
                 // Revit stores all segment lengths as positive; alternating the sign makes even
                 // entries dashes and odd entries spaces, the same sign rule the pattern file
                 // writer uses.
-                double segLength = (double)SGN * segs[iSegment];
+                double segLength = SGN * segs[iSegment];
                 SGN = -SGN;
                 if (segLength > 0)
                 { // line dash
@@ -343,14 +343,12 @@ namespace SOLLELIX
 
     internal static void DrawDotW (Graphics g, PointD P, Color col, int k)
     {
-      Point q = P.ToScreen();
-      DrawDotS(g, q, col, k);
+      DrawDotS(g, P.ToScreen(), col, k);
     }
 
     internal static void DrawDotS(Graphics g, Point P, Color col, int k)
     {
       Pen p = new Pen(col);
-      SolidBrush b = new SolidBrush(col);
       g.DrawEllipse(p, P.X-k/2,P.Y-k/2, k, k);
       p.Dispose();
     }
@@ -449,7 +447,7 @@ namespace SOLLELIX
         //
         // Iterate towards a good fit, but its always OK.
         // 
-        sx = FMax(dx / (double)width, dy / (double)height);
+        sx = FMax(dx / width, dy / height);
         O = new PointD(0.5 * (xMax + xMin), 0.5 * (yMax + yMin));
         o = new Point (width / 2, height / 2);
         PointD A;
@@ -463,7 +461,7 @@ namespace SOLLELIX
         yMin = A.Y;
         dx = xMax - xMin;
         dy = yMax - yMin;
-        sx = FMax(dx / (double)width, dy / (double)height);
+        sx = FMax(dx / width, dy / height);
         O = new PointD(0.5 * (xMax + xMin), 0.5 * (yMax + yMin));
         o = new Point(width / 2, height / 2);
         //
@@ -484,8 +482,8 @@ namespace SOLLELIX
           myPen.Width = 0;          
           // S and E lie D either side of the origin, so the segment S-E is 2D long; keyD = D / 2D
           // = 0.5 is the pattern repeat expressed in the 0..1 parameter of that segment.
-          double R1 = DR.D * 2;     // R1 is dash + space
-          double keyD = DR.D / R1;  // key point is a whole dash + (SGN * offset) from the dash datum
+          double R1 = DR.D * 2;     // R1 is the S-E span, twice the pattern length
+          double keyD = DR.D / R1;  // one pattern repeat as a fraction of S-E
           A = new PointD(DR.X0, DR.Y0);
           // B is the repeat length D rotated onto the line direction, so S and E bracket the
           // origin by one pattern instance each way.
@@ -499,7 +497,7 @@ namespace SOLLELIX
           while (ClipLine(S, E, out SClip, out EClip, out p0, out p1))
           {
             if (DR.L < 0)
-            { // dot
+            { // continuous line
               g.DrawLine(myPen, SClip.ToScreen(), EClip.ToScreen());
             }
             else
@@ -528,7 +526,7 @@ namespace SOLLELIX
           while (ClipLine(S, E, out SClip, out EClip, out p0, out p1))
           {
             if (DR.L < 0)
-            { // dot
+            { // continuous line
               g.DrawLine(myPen, SClip.ToScreen(), EClip.ToScreen());
             }
             else
@@ -564,7 +562,7 @@ namespace SOLLELIX
                 myPen.Color = Color.Yellow;
               myPen.Width = 3;
               if (DR.L < 0)
-              { // dot
+              { // continuous line
                 g.DrawLine(myPen, SClip.ToScreen(), EClip.ToScreen());
               }
               else
@@ -737,7 +735,7 @@ namespace SOLLELIX
       double yOffset;  // line origin y offset to dash
       double sin; 
       double cos;
-      double l;   // dash length, -ve for a point;
+      double l;   // dash length, -ve for a continuous line, 0 for a point;
       double d;   // length of whole pattern instance along a
       internal double A { get { return a; } set { a = value; } }
       internal double X0 { get { return x0; } set { x0 = value; } }
@@ -830,7 +828,7 @@ namespace SOLLELIX
     internal static void myMessage(string s, string c)
     {
       Form topForm = new Form { TopMost = true };
-      var myResult = MessageBox.Show(topForm, s, c);
+      MessageBox.Show(topForm, s, c);
       topForm.Dispose();
     }
 
@@ -1154,7 +1152,6 @@ namespace SOLLELIX
           if (elem is DetailArc || elem is ModelArc)
           {
             Arc a = crv as Arc;
-            XYZ u = new XYZ(1, 0, 0);
             MaxMin(a.Center);
           }
           else if (elem is DetailLine || elem is ModelLine)
@@ -1166,7 +1163,6 @@ namespace SOLLELIX
           else if (elem is DetailEllipse || elem is ModelEllipse)
           {
             Ellipse l = crv as Ellipse;
-            XYZ u = new XYZ(1, 0, 0);
             MaxMin(l.Center);
           }
         }
@@ -1211,13 +1207,11 @@ namespace SOLLELIX
           }
           else if (elem is DetailArc || elem is ModelArc)
           {
-            Arc a = crv as Arc;
             tess = crv.Tessellate();
             SizeTesselation(tess);
           }
           else if (elem is DetailEllipse || elem is ModelEllipse)
           {
-            Ellipse a = crv as Ellipse;
             tess = crv.Tessellate();
             SizeTesselation(tess);
           }
@@ -1228,7 +1222,6 @@ namespace SOLLELIX
           }
           else if (elem is DetailNurbSpline || elem is ModelNurbSpline)
           {
-            NurbSpline h = crv as NurbSpline;
             tess = crv.Tessellate();
             SizeTesselation(tess);
           }
@@ -1361,7 +1354,6 @@ namespace SOLLELIX
           }
           else if (elem is DetailEllipse || elem is ModelEllipse)
           {
-            Ellipse a = crv as Ellipse;
             tess = ScaleTessellate(crv);
             WriteTesselation(OL, tess);
           }
@@ -1372,7 +1364,6 @@ namespace SOLLELIX
           }
           else if (elem is DetailNurbSpline || elem is ModelNurbSpline)
           {
-            NurbSpline h = crv as NurbSpline;
             tess = ScaleTessellate(crv);
             WriteTesselation(OL, tess);
           }
@@ -1528,7 +1519,6 @@ namespace SOLLELIX
           {
             if (elem is DetailCurve || elem is ModelCurve)
             {
-              Curve crv = elem.GeometryCurve;
               if (elem is DetailLine || elem is ModelLine)
               {
                 SizeTemplateInfinite(OL, elem);
@@ -1579,8 +1569,7 @@ namespace SOLLELIX
         // With no arrangement lines the tile is the bounding box: RVec runs across its width and
         // BVec runs downward by its height.
         RVec = new XYZ(MaxV.X - MinV.X, 0, 0);
-        // BVec points down because MinV.Y - MaxV.Y is negative; the dot records compare line
-        // directions against this sign.
+        // BVec points down because MinV.Y - MaxV.Y is negative.
         BVec = new XYZ(0, MinV.Y - MaxV.Y, 0);
         if (!bOrigin)
           Origin = new XYZ(MinV.X, MinV.Y, 0);
@@ -1640,7 +1629,7 @@ namespace SOLLELIX
       // Now we must traverse each line style.....
       //
 
-      // traverse ICollection and construct a CurveLoop
+      // traverse ICollection and write each curve's template record
       foreach (Element x in lineSet)
       {
         CurveElement elem = x as CurveElement;
@@ -1663,7 +1652,6 @@ namespace SOLLELIX
           {
             if (elem is DetailCurve || elem is ModelCurve)
             {
-              Curve crv = elem.GeometryCurve;
               if (elem is DetailLine || elem is ModelLine)
               {
                 CreateTemplateInfinite(OL, elem);
@@ -1824,15 +1812,12 @@ namespace SOLLELIX
     /// </summary>
     internal static string GetAutoCADName(string str)
     {
-      // read the input string and copy the characters 
-      // from it if character is not comma 
-      // using StringBuilder class
-
+      // read the input string and copy its legal characters
       // using StringBuilder class
       StringBuilder NsB = new StringBuilder(str.Length);
 
       int snm = 0;
-      // Legal characters are A-Z 0-9 space $ - _
+      // Legal characters are A-Z 0-9 $ - _
       for (int j = 0; j < str.Length; j++)
       {
         char C = str[j];
@@ -1933,22 +1918,22 @@ namespace SOLLELIX
     internal static void WriteHeader (StringBuilder OL, bool qWriteMetric, bool qWriteAutoCAD, int k)
     {
       WriteRuler(OL);
-      string fillCount = "";
+      string exportLine = "";
       if (qWriteAutoCAD)
       {
-        fillCount = ";;* Hatch";
+        exportLine = ";;* Hatch";
         if (k > 1)
-          fillCount += "es";
-        fillCount += " exported for AutoCAD";
+          exportLine += "es";
+        exportLine += " exported for AutoCAD";
       }
       else
       {
-        fillCount = ";;* Fill";
+        exportLine = ";;* Fill";
         if (k > 1)
-          fillCount += "s";
-        fillCount += " exported";
+          exportLine += "s";
+        exportLine += " exported";
       }
-      OL.Append(fillCount + " by VelvaNex Trial v" + App.addinVersion);
+      OL.Append(exportLine + " by VelvaNex Trial v" + App.addinVersion);
       OL.Append(Environment.NewLine);
       OL.Append(";;* Copyright (c) 2013 - 2024 Belmevex Pty Ltd");
       OL.Append(Environment.NewLine);
@@ -2029,7 +2014,7 @@ namespace SOLLELIX
               // Only the segments are scaled by XL; the other fields are raw, and this is only
               // used for equality, so the mixed units do not matter as long as XL is not changed
               // between grids.
-              FGS = FGS + "," + ((double)SGN * XL * seg);
+              FGS = FGS + "," + (SGN * XL * seg);
               SGN = -SGN;
             }
             FGList.Add(FGS);
@@ -2424,7 +2409,7 @@ namespace SOLLELIX
         filledRegionTypes = GetAllElements<FilledRegionType>();
       ElementId id = FP.Id;
       int nFRT = 0;
-      foreach (FilledRegionType FRT in filledRegionTypes.Cast<FilledRegionType>())
+      foreach (FilledRegionType FRT in filledRegionTypes)
       {
         if (id == FRT.FillPatternId)
         {
@@ -2568,8 +2553,8 @@ namespace SOLLELIX
       for (int iPattern = 0; iPattern < PatternsFiltered.Count; iPattern++)
       {
         FillPattern FP = PatternsFiltered[iPattern].GetFillPattern();
-        bool usageStr = PatternUsage(FP.Name, FP.Target, 1, true) == "";
-        if (!FP.IsSolidFill && usageStr)
+        bool isUnused = PatternUsage(FP.Name, FP.Target, 1, true) == "";
+        if (!FP.IsSolidFill && isUnused)
         {
           confirm = confirm + Environment.NewLine + "      " + FP.Name + " (" + FP.Target.ToString() + ")";
           purgeCount++;
@@ -2604,8 +2589,7 @@ namespace SOLLELIX
     internal static List<T> GetAllElements<T>()
     {
       ElementClassFilter ecf = new ElementClassFilter(typeof(T));
-      List<T> Items = new FilteredElementCollector(App.DBDoc).WherePasses(ecf).Cast<T>().ToList<T>();
-      return Items;
+      return new FilteredElementCollector(App.DBDoc).WherePasses(ecf).Cast<T>().ToList<T>();
     }
 
     internal static void enableCell(DataGridViewCell dc, bool enabled)
@@ -2696,8 +2680,7 @@ namespace SOLLELIX
 
     internal static int GetProjectFillCount ()
     {
-      List<FillPatternElement> Patterns = new FilteredElementCollector(App.DBDoc).OfClass(typeof(FillPatternElement)).OfType<FillPatternElement>().ToList();
-      return Patterns.Count();
+      return new FilteredElementCollector(App.DBDoc).OfClass(typeof(FillPatternElement)).OfType<FillPatternElement>().Count();
     }
 
     internal static void RefreshPatternTable()
@@ -2737,7 +2720,7 @@ namespace SOLLELIX
         for (int j = 0; j < mList.Length; j++)
         {
           string mString = mList[j];
-          PatternsFiltered = (from fpe in new FilteredElementCollector(App.DBDoc).OfClass(typeof(FillPatternElement)).OfType<FillPatternElement>().Cast<FillPatternElement>() where fpe.Name.Like("*" + mString + "*") orderby fpe.Name select fpe).ToList<FillPatternElement>();
+          PatternsFiltered = (from fpe in new FilteredElementCollector(App.DBDoc).OfClass(typeof(FillPatternElement)).OfType<FillPatternElement>() where fpe.Name.Like("*" + mString + "*") orderby fpe.Name select fpe).ToList<FillPatternElement>();
           int nPatternsFiltered = PatternsFiltered.Count();
           for (int i = 0; i < nPatternsFiltered; i++)
           {
@@ -2804,14 +2787,14 @@ namespace SOLLELIX
 
       // A trailing space-separated integer is removed and numbering restarts at 2; the old number
       // k is not used, so "Brick 7" can become "Brick 2".
-      string[] snitches = baseName.Split(' ');
-      int n = snitches.Count();
-      if (Int32.TryParse(snitches[n - 1], out k))
+      string[] words = baseName.Split(' ');
+      int n = words.Count();
+      if (Int32.TryParse(words[n - 1], out k))
       {
         baseName = "";
         for (i = 0; i < n - 1; i++)
         {
-          baseName = baseName + snitches[i] + " ";
+          baseName = baseName + words[i] + " ";
         }
         baseName = baseName.Trim();
       }
@@ -2830,7 +2813,7 @@ namespace SOLLELIX
     }
 
     /// <summary>
-    /// Return whether name is in use by a current RowPopupForm
+    /// Return whether no current RowPopupForm shows this name and target
     /// </summary>
     /// <param name="FN"></param>
     /// <param name="FT"></param>
