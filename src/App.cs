@@ -1045,9 +1045,9 @@ public class App : IExternalApplication
         TextBox TB = (TextBox)stkNameE[0];
         ComboBox CMB = sender as ComboBox;
 		// An item with the placeholder text keeps the current default name.
-		if ((((Autodesk.Revit.UI.RibbonItem)CMB.Current).ItemText) != "<-- undecided -->")
+		if (CMB.Current.ItemText != "<-- undecided -->")
 		{
-			defFillName=((Autodesk.Revit.UI.RibbonItem)CMB.Current).ItemText;
+			defFillName=CMB.Current.ItemText;
 			TB.Value=defFillName;
 		}
 		else
@@ -1072,8 +1072,7 @@ public class App : IExternalApplication
     private void NameTxtReturn(object sender, TextBoxEnterPressedEventArgs args)
     {
         TextBox TB = sender as TextBox;
-        string s = TB.Value as string;
-        defFillName = s;
+        defFillName = TB.Value as string;
         GroomHistory(defFillName);
 		HidePanel(stkNameE);ShowPanel(stkTypeE);
     }
@@ -1123,7 +1122,7 @@ public class App : IExternalApplication
         qSelected = (selection != null) && (selection.Count > 0);
         if (qSelected)
         {
-            List<ElementId> elementIds = (from r in selection.Cast<Reference>() select r.ElementId).ToList();
+            List<ElementId> elementIds = (from r in selection select r.ElementId).ToList();
             if (qSelected) UIDoc.Selection.SetElementIds(elementIds);
         }
         isPicking = false;

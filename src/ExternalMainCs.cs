@@ -320,7 +320,8 @@ namespace SOLLELIX
     public virtual Autodesk.Revit.UI.Result Execute(
     ExternalCommandData commandData, ref string message, ElementSet elements)
     {
-      // true selects the express mode here and false, in CmdSetDelayed, selects the delayed mode.
+      // true asks for the express mode here and false, in CmdSetDelayed, for the delayed mode;
+      // App.SetExpress does nothing with either.
       App.SetExpress(true);
       return Cmd.Execute(commandData, ref message, elements, RequestId.None);
     }
