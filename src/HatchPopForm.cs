@@ -69,7 +69,7 @@ namespace SOLLELIX {
             zoom = RequestHandler.FPow(2, -0.1 * (trkHatchPop.Value - 40));
             HatchPopRepaint();
         }
-        private void panel1_DoubleClick(object sender, EventArgs e) {
+        private void pbxHatchPop_DoubleClick(object sender, EventArgs e) {
             // double click picture to close form
             this.Close();
         }
@@ -85,7 +85,7 @@ namespace SOLLELIX {
             hlpevent.Handled = true;
         }
         #endregion
-        #region NotRewritten
+        #region Designer
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -152,7 +152,7 @@ namespace SOLLELIX {
             this.pbxHatchPop.TabIndex = 5;
             this.pbxHatchPop.TabStop = false;
             this.pbxHatchPop.Tag = "8200";
-            this.pbxHatchPop.DoubleClick += new System.EventHandler(this.panel1_DoubleClick);
+            this.pbxHatchPop.DoubleClick += new System.EventHandler(this.pbxHatchPop_DoubleClick);
             // 
             // HatchPopForm
             // 

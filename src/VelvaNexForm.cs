@@ -259,15 +259,15 @@ namespace SOLLELIX
       // The width starts from the current DropDownWidth, so it only ever grows to fit the longest
       // item.
       int maxWidth = CB.DropDownWidth;
-      int temp;
+      int itemWidth;
       Label lblTest = new Label();
       foreach (object s in CB.Items)
       {
         lblTest.Text = s.ToString();
-        temp = lblTest.PreferredWidth;
-        if (temp > maxWidth)
+        itemWidth = lblTest.PreferredWidth;
+        if (itemWidth > maxWidth)
         {
-          maxWidth = temp;
+          maxWidth = itemWidth;
         }
       }
       lblTest.Dispose();
@@ -296,8 +296,7 @@ namespace SOLLELIX
 
     private void VelvaNexForm_Load(object sender, EventArgs e)
     {
-      SizeF factor = new SizeF(App.fDisplayScale, App.fDisplayScale);
-      this.Scale(factor);
+      this.Scale(new SizeF(App.fDisplayScale, App.fDisplayScale));
 
       // The first show centres the form and records its location. Later shows reopen it at the
       // remembered location.
@@ -312,8 +311,6 @@ namespace SOLLELIX
         App.FormLocation = this.Location;
         App.qFormStarted = true;
       }
-      Color cmbEnable = Color.FromName("Gold");
-      Color cmbDisable = Color.FromName("DimGray");
       HatchSettings.GetSettings();
       ttpHKForm.Active = App.qShowToolTips;
       txtMaxSwatch.Text = App.MaxSwatchGrids.ToString();
@@ -447,7 +444,7 @@ namespace SOLLELIX
 
     private void dgvAllPat_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
     {
-      if (e.Value != null && e.RowIndex > -1 && dgvAllPat.Columns[e.ColumnIndex].Name.ToString() == "PatSwatch")
+      if (e.Value != null && e.RowIndex > -1 && dgvAllPat.Columns[e.ColumnIndex].Name == "PatSwatch")
       {
         e.PaintBackground(e.ClipBounds, false);
         Point p;
@@ -477,8 +474,6 @@ namespace SOLLELIX
         }
 
         p = e.CellBounds.Location;
-        p.X = p.X;
-        p.Y = p.Y;
         // The swatch image replaces the cell's normal painting, so e.Handled must stay true or the
         // grid would draw the raw cell value over it.
         imgSwatch.Draw(e.Graphics, p, (Math.Abs(j) - 1));
@@ -500,7 +495,7 @@ namespace SOLLELIX
     {
       // A rename is validated only for a non-blank PatName cell. Blank names are already refused
       // in CellValidating.
-      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name.ToString() == "PatName" && dgvAllPat.CurrentCell.Value.ToString().Trim() != "")
+      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name == "PatName" && dgvAllPat.CurrentCell.Value.ToString().Trim() != "")
       {
         App.newName = dgvAllPat.CurrentCell.EditedFormattedValue.ToString();
         MakeRequest(RequestId.validateName);
@@ -510,7 +505,7 @@ namespace SOLLELIX
     private void dgvAllPat_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
     {
       // Confirm that the cell is not empty.
-      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name.ToString() == "PatName")
+      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name == "PatName")
       {
         // Names may not contain commas because the name filter treats commas as separators between
         // masks.
@@ -550,7 +545,7 @@ namespace SOLLELIX
     private void dgvAllPat_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
     {
       if (App.bisHelping) { App.bisHelping = false; }
-      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name.ToString() == "PatName")
+      if ((e.ColumnIndex > -1) && dgvAllPat.Columns[e.ColumnIndex].Name == "PatName")
       {
         // The old name and target are stashed so the request can find the pattern being renamed.
         App.oldName = dgvAllPat.CurrentRow.Cells["PatName"].Value.ToString();	//stash
@@ -580,7 +575,7 @@ namespace SOLLELIX
       {
         if (this.cmbCurrent.SelectedItem is DataRowView)
         {
-          if (dgvAllPat.Columns[dgvCellCurrent.ColumnIndex].Name.ToString() == "PatType")
+          if (dgvAllPat.Columns[dgvCellCurrent.ColumnIndex].Name == "PatType")
           {
             string comboChoice = dgvCellCurrent.EditedFormattedValue.ToString();
             App.oldName = dgvAllPat.CurrentRow.Cells["PatName"].Value.ToString();
@@ -613,8 +608,7 @@ namespace SOLLELIX
     private void dgvAllPat_CellEndEdit(object sender, DataGridViewCellEventArgs e)
     {
       // Need to detatch this event when finished. Do not want to keep receiving events
-      // from this combo box. Also, important to set this object to null so we know
-      // that no combobox is in edit mode when we get other kinds of events.
+      // from this combo box.
       if (this.cmbCurrent != null) this.cmbCurrent.SelectedIndexChanged -= new EventHandler(cbm_SelectedIndexChanged);
       Cursor.Current = Cursors.Default;
     }
@@ -728,9 +722,9 @@ namespace SOLLELIX
     {
     }
 
-    private bool isActionAvailable(ToolStripMenuItem sender)
+    private bool isActionAvailable(ToolStripMenuItem item)
     {
-      return (sender.Enabled);
+      return (item.Enabled);
     }
 
     private void SettingsAction()
@@ -911,7 +905,7 @@ namespace SOLLELIX
       FillPatternElement FPe;
       DataGridViewRow dgr;
       string sName, sType;
-      bool usesNewType = true;
+      bool stashedRowNotSelected = true;
       FillPatternTarget FT;
       for (i = 0; i < dgvAllPat.SelectedRows.Count; i++)
       {
@@ -924,20 +918,19 @@ namespace SOLLELIX
           FPe = FillPatternElement.GetFillPatternElementByName(App.DBDoc, FT, sName);
           if (FPe != null)
           {
-            FillPattern FPnew = FPe.GetFillPattern();
-            SP.Add(FPnew);
+            SP.Add(FPe.GetFillPattern());
           }
           // If the stashed right-clicked row is already among the selected rows, it must not be
           // added a second time.
           if (sName == App.StashedFPName && sType == App.StashedFPTypeOrient)
           {
-            usesNewType = false;
+            stashedRowNotSelected = false;
           }
         }
       }
       // From the context menu (ctx), the right-clicked row is acted on even when it is not part of
       // the selection. It is then appended after the selected patterns.
-      if (ctx && usesNewType)
+      if (ctx && stashedRowNotSelected)
       {
         sName = App.StashedFPName;
         sType = App.StashedFPTypeOrient;
@@ -945,8 +938,7 @@ namespace SOLLELIX
         FPe = FillPatternElement.GetFillPatternElementByName(App.DBDoc, FT, sName);
         if (FPe != null)
         {
-          FillPattern FPnew = FPe.GetFillPattern();
-          SP.Add(FPnew);
+          SP.Add(FPe.GetFillPattern());
         }
       }
       return SP;
@@ -956,8 +948,7 @@ namespace SOLLELIX
     {
       StashCurrentRow();
       App.SelectedPatterns = GetSelectedPatterns(ctx);
-      int n = App.SelectedPatterns.Count;
-      if (n > 0)
+      if (App.SelectedPatterns.Count > 0)
       {
         SaySo();
         MakeRequest(RequestId.Delete);
