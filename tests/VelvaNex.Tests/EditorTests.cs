@@ -10,7 +10,7 @@ using Xunit;
 namespace SOLLELIX.Tests
 {
   /// <summary>
-  /// The jobs that shell out to the VelvaNex editor (its stand-in, which returns the transfer file
+  /// The commands and menu items that shell out to the VelvaNex editor (its stand-in, which returns the transfer file
   /// unchanged) and offer what it returns in a popup.
   /// </summary>
   public class EditorTests
@@ -77,13 +77,13 @@ namespace SOLLELIX.Tests
         Assert.Equal(Result.Succeeded, revit.Host.RunCommand("SOLLELIX.CmdLineStyles", out message));
         revit.Run();
         Category lines = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines);
-        Func<string, GraphicsStyle> style = name =>
+        Func<string, GraphicsStyle> addStyle = name =>
         {
           var s = new GraphicsStyle(lines.SubCategories.Single(c => c.Name == name));
           revit.Doc.AddElement(s);
           return s;
         };
-        GraphicsStyle arrangement = style("=VelvaNexArrangement="), dashed = style("=VelvaNexLines=");
+        GraphicsStyle arrangement = addStyle("=VelvaNexArrangement="), dashed = addStyle("=VelvaNexLines=");
         // Two arrangement vectors of 6 in meeting at (2 ft, 1 ft), and one 3.6 in pattern line.
         var picked = new[]
         {

@@ -35,7 +35,7 @@ namespace SOLLELIX.Tests
       return timer;
     }
 
-    private static void FileDialog(string path, int filterIndex = 1)
+    private static void AnswerFileDialog(string path, int filterIndex = 1)
     {
       Timer timer = null;
       timer = OnShown("DialogForm", form =>
@@ -137,7 +137,7 @@ namespace SOLLELIX.Tests
         File.WriteAllText(file, "*Broken\n0,0,x,0,1\n*Empty\n*solid\n0,0,0,0,1\n*Diagonal up\n0,0,0,0,1\n*Good\n0,0,0,0,1\n");
         revit.FillManager();
         bool stayedOpen = false;
-        FileDialog(file);
+        AnswerFileDialog(file);
         Revit.WhenShown<HatchInputForm>(f =>
         {
           Click(f, "btnImportAll");
@@ -167,7 +167,7 @@ namespace SOLLELIX.Tests
         {
           revit.Select("Tile 12\"", "Block 8x16");
           string file = Path.GetTempPath() + Guid.NewGuid() + ".pat";
-          FileDialog(file, k);
+          AnswerFileDialog(file, k);
           Click(App.HKForm, "exportToFileToolStripMenuItem");
           revit.Run();
           string text = File.ReadAllText(file);
@@ -253,7 +253,7 @@ namespace SOLLELIX.Tests
           revit.Run();
         }
         Assert.Equal("=VelvaNexArrangement= 255/215/0,=VelvaNexDots= 255/0/144,=VelvaNexLines= 0/0/0,=VelvaNexInfiniteLines= 0/127/0", styles());
-        // No added nothing: the first Yes adds all four.
+        // The No adds nothing: the first Yes adds all four.
         Assert.StartsWith("Create VelvaNex Line Styles: ", revit.Dialogs[0]);
         Assert.Equal(4, revit.Dialogs[2].Split(new[] { " Added : =VelvaNex" }, StringSplitOptions.None).Length - 1);
         Assert.Equal(revit.Dialogs[2].Replace("Added : ", "Exists: "), revit.Dialogs[4]);

@@ -31,7 +31,7 @@ namespace SOLLELIX.Tests
     public readonly Document Doc;
     public readonly List<string> Dialogs = new List<string>();
     public readonly Queue<TaskDialogResult> Answers = new Queue<TaskDialogResult>();
-    private readonly Timer messageBoxes = new Timer { Interval = 50 };
+    private readonly Timer messageBoxTimer = new Timer { Interval = 50 };
 
     public Revit()
     {
@@ -46,7 +46,7 @@ namespace SOLLELIX.Tests
         return Answers.Count > 0 ? Answers.Dequeue() : TaskDialogResult.Ok;
       };
       // Mono's message box is a form of its own, with its text in a private field.
-      messageBoxes.Tick += (s, e) =>
+      messageBoxTimer.Tick += (s, e) =>
       {
         Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
         if (box == null) return;
@@ -54,7 +54,7 @@ namespace SOLLELIX.Tests
         Dialogs.Add(box.Text + ": " + string.Join(",", lines));
         box.DialogResult = DialogResult.OK;
       };
-      messageBoxes.Start();
+      messageBoxTimer.Start();
       Host = Host.Start(Path.Combine(Folder, "VelvaNexTrial2016.addin"));
       Doc = Host.OpenNewDocument("Project1");
     }
@@ -171,7 +171,7 @@ namespace SOLLELIX.Tests
       App.HKForm = null;
       TaskDialog.Responder = null;
       Selection.Picker = null;
-      messageBoxes.Dispose();
+      messageBoxTimer.Dispose();
       App.isHKok = App.isTrial = false;
       App.stkNameE = App.stkTypeE = App.stkUnitE = App.stkOrientE = App.stkCurveQualE = App.stkPlainE = App.stkCustomE = null;
       App.rbpExpanded = null;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SOLLELIX.Tests
 {
-  public class MendTests
+  public class RibbonMenuAndDocumentTests
   {
     /// <summary>Presses a visible button of that ribbon by its text, as Host.Press does on the host's own.</summary>
     private static Result Press(Revit revit, UIControlledApplication uic, string text)
@@ -35,7 +35,7 @@ namespace SOLLELIX.Tests
         revit.Answers.Enqueue(TaskDialogResult.Yes);
         Assert.Equal(Result.Succeeded, Press(revit, uic, "LineStyles"));
         revit.Run();
-        var styles = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines).SubCategories.Cast<Category>().Select(c => c.Name).ToList();
+        var styles = revit.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines).SubCategories.Select(c => c.Name).ToList();
         Assert.Subset(styles.ToHashSet(), new[] { "=VelvaNexArrangement=", "=VelvaNexDots=", "=VelvaNexLines=", "=VelvaNexInfiniteLines=" }.ToHashSet());
         revit.Answers.Enqueue(TaskDialogResult.Cancel);
         Assert.Equal(Result.Succeeded, Press(revit, uic, "Tutorial"));
