@@ -2476,10 +2476,10 @@ namespace SOLLELIX
     /// <summary>
     /// Delete one fill if it is not in use
     /// </summary>
-    internal static void DeleteOnePattern(string PN, FillPatternTarget FT, bool squark)
+    internal static void DeleteOnePattern(string PN, FillPatternTarget FT, bool complain)
     {
-      // Deletes only when PatternUsage finds no users, and refuses solid fill only when squark is
-      // set. Without squark, as in a purge, a solid fill reaching this point would be deleted, so
+      // Deletes only when PatternUsage finds no users, and refuses solid fill only when complain is
+      // set. Without complain, as in a purge, a solid fill reaching this point would be deleted, so
       // callers must filter solid fills first. The caller must have an open transaction.
       FillPatternElement FP = FillPatternElement.GetFillPatternElementByName(App.DBDoc, FT, PN);
       if (FP == null)
@@ -2489,14 +2489,14 @@ namespace SOLLELIX
       string fUsage = PatternUsage(PN, FT, 30, true);
       if (fUsage == "")
       {
-        if (FPG.IsSolidFill && squark)
+        if (FPG.IsSolidFill && complain)
         {
           App.myTaskDialogShow("Solid fill", "Solid fill pattern cannot be deleted.");
           return;
         }
         DeleteElement(App.DBDoc, FP);
       }
-      else if (squark)
+      else if (complain)
       {
         App.myTaskDialogShow("Fill pattern in use", "\"" + PN + "\" is in use by:-" + Environment.NewLine + fUsage);
       }
